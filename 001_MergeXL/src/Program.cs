@@ -1,0 +1,48 @@
+using System;
+using System.Windows.Forms;
+using NLog;
+
+using MergeXLLib;
+using MergeXLLib.Excel;
+
+namespace MergeXL
+{
+    /// <summary>
+    /// Program entry point.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the Express version of the app.
+        /// </summary>
+        /// <param name="args">Command line parameters.</param>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // Handles exceptions thrown on any thread, and shows only the message after logging
+            // the full exception.
+            AppDomain.CurrentDomain.UnhandledException +=
+                delegate(object ds, UnhandledExceptionEventArgs de)
+                {
+                    logger.ErrorException("Unhandled exception", de.ExceptionObject as Exception);
+
+                    // The direct cast throws if the object thrown is not an Exception; the logging
+                    // line above passes null in that case instead.
+                    MessageBox.Show(
+                        ((Exception)de.ExceptionObject).Message, 
+                        MergeXLLib.Application.AppName, 
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Hand);
+                };
+            
+            logger.Info("This is the express version");
+            // Command line arguments are passed on to the main form.
+            Application.Run(new FormMergeXL(args));
+        }
+
+        private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
+    }
+}

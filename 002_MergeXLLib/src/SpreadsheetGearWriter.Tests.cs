@@ -1,0 +1,24 @@
+using System.IO;
+
+using NUnit.Framework;
+
+using SpreadsheetGear;
+using QuickGraph;
+using MergeXLLib.Serialization;
+
+namespace MergeXLLib
+{
+	[TestFixture]
+	public class SpreadsheetGearWriterTests
+	{
+		public static string AppTestPath = Path.Combine(Tests.TestRoot, "share", "Contoso Partners");
+
+		/// <summary>
+		/// This test is empty and always passes.
+		/// </summary>
+		[Test]
+		public void Test1()
+		{
+		}
+	}
+}
