@@ -20,7 +20,7 @@ namespace MergeXL
            {
                switch (status)
                {
-                   case MergeXLLib.UI.WorkbookStatus.Changed:
+                   case MergeXLLib.UI.WorkbookStatus.Outdated:
                        // An outdated consolidation with no sources gets its own icon whatever its
                        // expansion state.
                        if (wbVertex.Sources.Any())
@@ -32,7 +32,7 @@ namespace MergeXL
                            key = "folder_outdated_empty.png";
                        }
                        break;
-                   case MergeXLLib.UI.WorkbookStatus.Current:
+                   case MergeXLLib.UI.WorkbookStatus.Updated:
                        key = isExpanded ? "folder_updated_open.png" : "folder_updated_closed.png"; ;
                        break;
                    case MergeXLLib.UI.WorkbookStatus.Invalid:
@@ -47,8 +47,8 @@ namespace MergeXL
            {
                switch (status)
                {
-                   case MergeXLLib.UI.WorkbookStatus.Changed:
-                   case MergeXLLib.UI.WorkbookStatus.Current:
+                   case MergeXLLib.UI.WorkbookStatus.Outdated:
+                   case MergeXLLib.UI.WorkbookStatus.Updated:
                        key = "spreadsheet.png";
                        break;
                    default:
@@ -68,22 +68,22 @@ namespace MergeXL
            string s = "";
            switch (grouping)
            {
-               case CrossSectionGrouping.ByRow:
+               case CrossSectionGrouping.AccountFile:
                    s = "Rows (By File)";
                    break;
-               case CrossSectionGrouping.ByCell:
+               case CrossSectionGrouping.AccountRow:
                    s = "Rows (By Row)";
                    break;
-               case CrossSectionGrouping.ByColumn:
+               case CrossSectionGrouping.PeriodColumn:
                    s = "Columns (By Column)";
                    break;
-               case CrossSectionGrouping.ByFileColumn:
+               case CrossSectionGrouping.PeriodFile:
                    s = "Columns (By File)";
                    break;
            }
            if (rotated)
            {
-               // For example ByRow rotated gives "Rows (By File), Rotated".
+               // For example AccountFile rotated gives "Rows (By File), Rotated".
                s = String.Format("{0}, Rotated", s);
            }
            return s;
@@ -112,16 +112,16 @@ namespace MergeXL
            int index = 0;
            switch (regionType)
            {
-               case BlueprintCell.Blueprint:
+               case BlueprintCell.Data:
                    index = 35;
                    break;
-               case BlueprintCell.AppliedTemplate:
+               case BlueprintCell.RowName:
                    index = 7;
                    break;
-               case BlueprintCell.ChangedFromBlueprintOrTemplate:
+               case BlueprintCell.ColumnName:
                    index = 34;
                    break;
-               case BlueprintCell.ErrorCellFromBlueprint:
+               case BlueprintCell.Local:
                    index = 38;
                    break;
            }

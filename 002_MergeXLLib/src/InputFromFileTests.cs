@@ -1,8 +1,6 @@
 using Ionic.Zip;
 using NUnit.Framework;
-using QuickGraph.Algorithms;
 using SpreadsheetGear;
-using SpreadsheetGear.Shapes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,8 +17,8 @@ namespace MergeXLLib
 	public class InputFromFileTests
     {
         // path to a raw IFF folder
-        public static string IFFFullTestPath = Path.Combine(Tests.TestRoot, "share", "IFF");
-        public static string IFFClearTestPath = Path.Combine(Tests.TestRoot, "share", "IFF Clear Test");
+        public static string IFFFullTestPath = Path.Combine(UI.Tests.TestRoot, "share", "IFF");
+        public static string IFFClearTestPath = Path.Combine(UI.Tests.TestRoot, "share", "IFF Clear Test");
 
 		private Random rand = new Random();
 

@@ -10,14 +10,13 @@ using NUnit.Framework;
 using SpreadsheetGear;
 
 using QuickGraph;
-using SpreadsheetGear.Calculation;
 
 namespace MergeXLLib
 {
 	[TestFixture]
 	public class MaintenanceTests
 	{
-		public static string AppTestPath = Path.Combine(Tests.TestRoot, "share", "Contoso Partners");
+		public static string AppTestPath = Path.Combine(UI.Tests.TestRoot, "share", "Contoso Partners");
 		static Random rand = new Random();
 
 		[Test]

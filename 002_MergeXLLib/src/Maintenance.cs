@@ -10,7 +10,6 @@ using Ionic.Zip;
 using NUnit.Framework;
 using NLog;
 using SpreadsheetGear;
-using SpreadsheetGear.Advanced.Cells;
 using Factory = SpreadsheetGear.Factory;
 using ValueType = SpreadsheetGear.ValueType;
 
@@ -20,7 +19,7 @@ namespace MergeXLLib
 	/// <summary>
 	/// Implementation of maintenance operations
 	/// </summary>
-	public static class Maintenance
+	public static partial class Maintenance
 	{
 		#region Private data
 

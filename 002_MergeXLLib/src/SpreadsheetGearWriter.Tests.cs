@@ -4,14 +4,13 @@ using NUnit.Framework;
 
 using SpreadsheetGear;
 using QuickGraph;
-using MergeXLLib.Serialization;
 
 namespace MergeXLLib
 {
 	[TestFixture]
 	public class SpreadsheetGearWriterTests
 	{
-		public static string AppTestPath = Path.Combine(Tests.TestRoot, "share", "Contoso Partners");
+		public static string AppTestPath = Path.Combine(UI.Tests.TestRoot, "share", "Contoso Partners");
 
 		/// <summary>
 		/// This test is empty and always passes.

@@ -126,7 +126,7 @@ namespace MergeXLLib.UI
             // unmarked cells are dropped, so a paste never clears cells in the target.
             copiedCells = cells
                 .Select(c => new Cell(c.Column, c.Row, blueprint[c.Column, c.Row]))
-                .Where(c => c.Type != BlueprintCell.None)
+                .Where(c => c.Type != BlueprintCell.Clear)
                 .ToArray();
         }
 
@@ -138,7 +138,7 @@ namespace MergeXLLib.UI
         }
 
         /// <summary>
-        /// Returns None when nothing is marked or the sheet has no blueprint, the shared type when
+        /// Returns Clear when nothing is marked or the sheet has no blueprint, the shared type when
         /// all marked cells agree, and null when they are mixed.
         /// </summary>
         public BlueprintCell? GetCellTypes(string sheetName, IEnumerable<Cell> cells)
@@ -147,16 +147,16 @@ namespace MergeXLLib.UI
 
             var blueprint = Cube.App.Blueprints.FirstOrDefault( bp => bp.Name == sheetName );
             if( blueprint == null )
-                return BlueprintCell.None;
+                return BlueprintCell.Clear;
 
-            BlueprintCell? result = BlueprintCell.None;
+            BlueprintCell? result = BlueprintCell.Clear;
             foreach( var cell in cells )
             {
                 var bpc = blueprint[cell.Column, cell.Row];
-                if(bpc == BlueprintCell.None)
+                if(bpc == BlueprintCell.Clear)
                     continue;  // skip empty cells
 
-                if( result.Value == BlueprintCell.None )
+                if( result.Value == BlueprintCell.Clear )
                     result = bpc;
                 else if( bpc != result.Value )
                     return null;  // result cannot be morphed into a single type
@@ -181,7 +181,7 @@ namespace MergeXLLib.UI
                 // This writes into the caller's Cell objects, so after the call they hold the new
                 // positions and the captured types.
                 bc.Type = blueprint[bc.Column, bc.Row];  // capture type
-                blueprint[bc.Column, bc.Row] = BlueprintCell.None;  // clear cell
+                blueprint[bc.Column, bc.Row] = BlueprintCell.Clear;  // clear cell
                 bc.Column += horizontalShift;  // move column
                 bc.Row += verticalShift;  // move row
             }

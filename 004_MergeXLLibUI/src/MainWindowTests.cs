@@ -217,7 +217,7 @@ namespace MergeXLLib.UI
             bpWindow.LoadBlueprints();
             bpWindow.SetCells("Income Statement",
                               new[] {new Cell(1, 8)},
-                              BlueprintCell.Integer);
+                              BlueprintCell.Data);
           });
       mainWindow.EditBlueprint();
 

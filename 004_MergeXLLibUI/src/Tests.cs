@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using NLog;
 using NLog.Config;
@@ -15,14 +16,28 @@ namespace MergeXLLib.UI
   public class Tests
   {
     /// <summary>
-    /// Root folder for the unit tests.
+    /// Root folder for the unit tests: a copy, in a temporary folder, of the test data that the
+    /// build puts beside the test assembly, so tests that write leave the originals as they are.
     /// </summary>
-    public static string TestRoot = "C:/Users/Renvevik/Projects/New/ExcelCube";
+    public static string TestRoot = CopyTestData();
+
+    private static string CopyTestData()
+    {
+      var source = Path.GetDirectoryName(typeof(Tests).Assembly.Location);
+      var root = Path.Combine(Path.GetTempPath(), "MergeXLTests-" + Guid.NewGuid().ToString("N"));
+      foreach (var file in Directory.GetFiles(Path.Combine(source, "share"), "*", SearchOption.AllDirectories))
+      {
+        var target = root + file.Substring(source.Length);
+        Directory.CreateDirectory(Path.GetDirectoryName(target));
+        File.Copy(file, target);
+      }
+      return root;
+    }
 
     /// <summary>
     /// Set up logging now.
     /// </summary>
-    [SetUp]
+    [OneTimeSetUp]
     public void SetupAll()
     {
       // Set up logging.

@@ -40,7 +40,7 @@ namespace MergeXL.Controls
         private string underlayName = "";
         private string underlayDirectory = "";
         private IEnumerable<string> sheetNames = Enumerable.Empty<string>();
-        private MergeXLLib.CrossSectionGrouping grouping = MergeXLLib.CrossSectionGrouping.Parallel;
+        private MergeXLLib.CrossSectionGrouping grouping = MergeXLLib.CrossSectionGrouping.AccountRow;
         private bool isRotated = false;
         private bool underlayEnabled = false;
         private IContainer components = null;

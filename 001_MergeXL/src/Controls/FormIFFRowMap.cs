@@ -237,7 +237,7 @@ namespace MergeXL.Controls {
                     }
                 }
 
-                var sheetRange = Extensions.TrueUsedRange(sheet);
+                var sheetRange = MergeXLLib.Extensions.TrueUsedRange(sheet);
 
                 // Cells is indexed relative to sheetRange while iRow starts at sheetRange.Row, so
                 // the loop covers the right rows only when the used range starts at row 0.

@@ -13,7 +13,7 @@ using MergeXLLib.UI;
 
 namespace MergeXLLib.Excel
 {
-	[TestFixture]
+	[TestFixture, Category("Excel")]
 	public class ExcelWriterTests
 	{
 		public static string WashingtonGroupWritePath = Path.Combine(Tests.TestRoot,
@@ -81,7 +81,7 @@ namespace MergeXLLib.Excel
 					// Only blueprint cells are compared, as doubles. A cell that is empty or holds
 					// text in either book throws on the cast instead of failing the assert.
 					foreach (var cell in blueprints[sv.BlueprintName].Cells(
-						BlueprintCell.ValueOrTextOrColumn))
+						BlueprintCell.Data))
 					{
 						Assert.AreEqual(
 							(double)expectedSheet.Cells[cell.Row, cell.Column].Value,
@@ -120,7 +120,7 @@ namespace MergeXLLib.Excel
 				=> bpWindow.SetCells(
 					"Balance Sheet",
 					new Cell[] { new Cell(1, 8) },
-					BlueprintCell.ValueOrTextOrColumn));
+					BlueprintCell.Data));
 			mainWindow.EditBlueprint();
 			// Merge & write
 			SpreadsheetMerger.MergeAndWrite(
@@ -142,22 +142,22 @@ namespace MergeXLLib.Excel
 			// 34). Total rows such as 11, 24 and 33 lie outside them.
 			bpWindow.SetCells(
 				"Income Statement",
-				Cell.Rectangle(1, 8, 3, 9, BlueprintCell.ValueOrTextOrColumn)
-				.Concat(Cell.Rectangle(5, 8, 7, 9, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(9, 8, 11, 9, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(13, 8, 15, 9, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(1, 14, 3, 22, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(5, 14, 7, 22, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(9, 14, 11, 22, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(13, 14, 15, 22, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(1, 28, 3, 31, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(5, 28, 7, 31, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(9, 28, 11, 31, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(13, 28, 15, 31, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(1, 34, 3, 34, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(5, 34, 7, 34, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(9, 34, 11, 34, BlueprintCell.ValueOrTextOrColumn))
-				.Concat(Cell.Rectangle(13, 34, 15, 34, BlueprintCell.ValueOrTextOrColumn)));
+				Cell.Rectangle(1, 8, 3, 9, BlueprintCell.Data)
+				.Concat(Cell.Rectangle(5, 8, 7, 9, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(9, 8, 11, 9, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(13, 8, 15, 9, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(1, 14, 3, 22, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(5, 14, 7, 22, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(9, 14, 11, 22, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(13, 14, 15, 22, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(1, 28, 3, 31, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(5, 28, 7, 31, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(9, 28, 11, 31, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(13, 28, 15, 31, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(1, 34, 3, 34, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(5, 34, 7, 34, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(9, 34, 11, 34, BlueprintCell.Data))
+				.Concat(Cell.Rectangle(13, 34, 15, 34, BlueprintCell.Data)));
 			bpWindow.SetRowName("Income Statement", 0, new Dictionary<int, string>
         	{
             	{ 7, "Revenue"},
@@ -209,7 +209,7 @@ namespace MergeXLLib.Excel
 				DisplayName = "Cities.xls",
 				OutputPath = Path.Combine(Application.AppRoot, "Cities.xls"),
 				SheetNames = new string[] { "Income Statement" },
-				Grouping = CrossSectionGrouping.City
+				Grouping = CrossSectionGrouping.AccountFile
 			};
 			// Every sheet gets empty column and row sets before SetColumns and SetRows fill the
 			// Income Statement entries.

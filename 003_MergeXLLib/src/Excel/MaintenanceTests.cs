@@ -6,7 +6,7 @@ using NUnit.Framework;
 
 namespace MergeXLLib.Excel
 {
-	[TestFixture]
+	[TestFixture, Category("Excel")]
 	public class MaintenanceTests
 	{
 		[Test]

@@ -12,13 +12,13 @@ namespace MergeXLLib.Excel
 	[SetUpFixture]
 	public class Tests
 	{
-		public static string TestRoot = "C:/Users/jdoe/Projects/New/ExcelCube";
+		public static string TestRoot = UI.Tests.TestRoot;
 		public static Microsoft.Office.Interop.Excel.Application ExcelApp;
 		/// <summary>
 		/// In a SetUpFixture this runs once before any fixture in the namespace. Every test shares
 		/// one Excel instance and one log file, and the log is cleared on each start.
 		/// </summary>
-		[SetUp]
+		[OneTimeSetUp]
 		public void SetupAll()
 		{
 			var config = new LoggingConfiguration();
@@ -33,7 +33,7 @@ namespace MergeXLLib.Excel
 			ExcelApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(
 				Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
 		}
-		[TearDown]
+		[OneTimeTearDown]
 		public void TearDownAll()
 		{
 			// The COM wrapper is released after Quit so the Excel process can exit. The field is
