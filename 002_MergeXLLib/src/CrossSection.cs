@@ -45,6 +45,14 @@ namespace MergeXLLib
 		}
 
 		/// <summary>
+		/// Writes the cross-section's output workbook.
+		/// </summary>
+		public static void SliceAndWrite(CrossSection section, IEnumerable<Blueprint> blueprints, string templatePath, IWorkbookWriter writer)
+		{
+			throw new NotImplementedException();
+		}
+
+		/// <summary>
 		/// Workbooks are named by their vertex Id.
 		/// </summary>
 		public XElement ToXElement()
