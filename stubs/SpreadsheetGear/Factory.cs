@@ -1,5 +1,7 @@
 // Stand-in for SpreadsheetGear, which no registry serves: opens and makes workbooks through NPOI.
-using System;
+using System.IO;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 
 namespace SpreadsheetGear
 {
@@ -8,13 +10,18 @@ namespace SpreadsheetGear
         /// <summary>A new workbook with one worksheet, "Sheet1".</summary>
         public static IWorkbook GetWorkbook()
         {
-            throw new NotImplementedException();
+            // XSSF keeps formula text as it was set.
+            var book = new XSSFWorkbook();
+            book.CreateSheet("Sheet1");
+            return new Workbook(book, "Book1");
         }
 
         /// <summary>Opens an .xls or .xlsx file.</summary>
         public static IWorkbook GetWorkbook(string filename)
         {
-            throw new NotImplementedException();
+            // Read into memory so the file is not kept open.
+            var path = Path.GetFullPath(filename);
+            return new Workbook(WorkbookFactory.Create(new MemoryStream(File.ReadAllBytes(path))), path);
         }
     }
 }
