@@ -26,7 +26,12 @@ namespace SpreadsheetGear
 
         public int Index => Wb.Book.GetSheetIndex(Sheet);
         public IWorkbook Workbook => Wb;
-        public void Select() => Wb.Book.SetActiveSheet(Index);
+        public void Select()
+        {
+            Wb.Book.SetActiveSheet(Index);
+            Wb.Book.SetSelectedTab(Index);
+        }
+
         public void Delete() => Wb.Remove(this);
         public IRange Cells => new CellRange(this, 0, 0, MaxRows, MaxColumns);
         public IRange Range => Cells;
