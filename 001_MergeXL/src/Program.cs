@@ -4,6 +4,7 @@ using NLog;
 
 using MergeXLLib;
 using MergeXLLib.Excel;
+using Application = System.Windows.Forms.Application;
 
 namespace MergeXL
 {
@@ -38,6 +39,18 @@ namespace MergeXL
                         MessageBoxIcon.Hand);
                 };
             
+            // The trial check: trial state that is missing or damaged throws, and the handler
+            // above shows its message; an ended trial refuses to run.
+            if (License.SerialKey == null || License.TrialStart == null || License.TrialStart.Length < 8)
+            {
+                throw new SerialKeyException();
+            }
+            if (License.GetDaysLeft() <= 0)
+            {
+                MessageBox.Show("The trial period has ended.", MergeXLLib.Application.AppName, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
+
             logger.Info("This is the express version");
             // Command line arguments are passed on to the main form.
             Application.Run(new FormMergeXL(args));
