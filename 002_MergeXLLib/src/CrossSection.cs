@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using NLog;
+using SpreadsheetGear;
 
 namespace MergeXLLib
 {
@@ -45,11 +47,82 @@ namespace MergeXLLib
 		}
 
 		/// <summary>
-		/// Writes the cross-section's output workbook.
+		/// Writes the cross-section's output workbook: a sheet per blueprint of SheetNames, onto
+		/// the underlay through the writer or into a new workbook. The template is not needed:
+		/// the names come from the blueprints.
 		/// </summary>
 		public static void SliceAndWrite(CrossSection section, IEnumerable<Blueprint> blueprints, string templatePath, IWorkbookWriter writer)
 		{
-			throw new NotImplementedException();
+			logger.Trace("SliceAndWrite");
+
+			var workbook = Factory.GetWorkbook();
+			var sheets = new List<IWorksheet>();
+			foreach (var bp in blueprints.Where(b => section.SheetNames.Contains(b.Name)))
+			{
+				// The new workbook's default sheet takes the first blueprint sheet.
+				var sheet = sheets.Count == 0 ? workbook.Worksheets[0] : workbook.Worksheets.Add();
+				sheet.Name = bp.Name;
+				section.Slice(bp.Name, bp.ColumnNameMap, bp.RowNameMap, sheet, 0, 0);
+				sheets.Add(sheet);
+			}
+
+			var outputPath = section.OutputPath.ToCanonicalPath();
+			logger.Debug("Writing cross-section {0} to {1}", section.DisplayName, outputPath);
+			if (section.HasUnderlay)
+				writer.WriteWithTemplate(section.UnderlayPath, sheets, outputPath);
+			else
+				workbook.SaveAs(outputPath, Path.GetExtension(outputPath).ToLower() == ".xls" ? FileFormat.Excel8 : FileFormat.OpenXMLWorkbook);
+			workbook.Close();
+		}
+
+		/// <summary>
+		/// Lays out the chosen cells of one sheet of every workbook with its top left corner at
+		/// (row, column) of the output sheet. Unrotated, the Account groupings give a row per
+		/// account and workbook, with label columns (group, other) and a header row of periods; the
+		/// Period groupings give a column per period and workbook, with label rows and a header
+		/// column of accounts. Nothing is done where the sheet has no rows or no columns chosen.
+		/// </summary>
+		public void Slice(string sheetName, IDictionary<int, string> columnNames, IDictionary<int, string> rowNames, IWorksheet outputSheet, int row, int column)
+		{
+			logger.Trace("Slice");
+
+			IEnumerable<int> accounts, periods;
+			if (!Rows.TryGetValue(sheetName, out accounts) || !Columns.TryGetValue(sheetName, out periods) || !accounts.Any() || !periods.Any())
+			{
+				logger.Debug("No rows or columns chosen in sheet {0}", sheetName);
+				return;
+			}
+
+			Func<IDictionary<int, string>, int, string> name = (map, i) => map.ContainsKey(i) ? map[i] : "";
+			var books = Workbooks.Select(wb => new { wb.DisplayName, Book = Factory.GetWorkbook(wb.WorkbookPath.ToCanonicalPath()) }).ToArray();
+			bool byPeriod = Grouping == CrossSectionGrouping.PeriodColumn || Grouping == CrossSectionGrouping.PeriodFile;
+			bool byFile = Grouping == CrossSectionGrouping.AccountFile || Grouping == CrossSectionGrouping.PeriodFile;
+			var keys = byPeriod ? periods : accounts;
+			var across = byPeriod ? accounts : periods;
+			var keyNames = byPeriod ? columnNames : rowNames;
+
+			// A line per key (account or period) and workbook, grouped by key or by workbook.
+			var lines = byFile
+				? books.SelectMany(b => keys.Select(k => new { Labels = new[] { b.DisplayName, name(keyNames, k) }, Key = k, Sheet = b.Book.Worksheets[sheetName] }))
+				: keys.SelectMany(k => books.Select(b => new { Labels = new[] { name(keyNames, k), b.DisplayName }, Key = k, Sheet = b.Book.Worksheets[sheetName] }));
+			Action<int, int, object> put = (i, j, value) =>
+				(byPeriod != IsRotated ? outputSheet.Cells[row + j, column + i] : outputSheet.Cells[row + i, column + j]).Value = value;
+
+			int n = 2;
+			foreach (var a in across)
+				put(0, n++, name(byPeriod ? rowNames : columnNames, a));
+			int line = 1;
+			foreach (var l in lines)
+			{
+				put(line, 0, l.Labels[0]);
+				put(line, 1, l.Labels[1]);
+				n = 2;
+				foreach (var a in across)
+					put(line, n++, (byPeriod ? l.Sheet.Cells[a, l.Key] : l.Sheet.Cells[l.Key, a]).Value);
+				line++;
+			}
+			foreach (var b in books)
+				b.Book.Close();
 		}
 
 		/// <summary>
