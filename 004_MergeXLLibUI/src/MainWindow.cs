@@ -181,7 +181,7 @@ namespace MergeXLLib.UI
                 Outdate(parent);  // it lost a source
             }
 
-            if( !Cube.App.Workbooks.Contains(selected) )
+            if( selected != null && !Cube.App.Workbooks.Contains(selected) )
                 selected = null;
             SetDirty();
             return true;
