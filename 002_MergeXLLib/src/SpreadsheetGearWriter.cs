@@ -80,7 +80,7 @@ namespace MergeXLLib
 			FileFormat saveFormat = outputFileExtension == ".xls" ? FileFormat.Excel8 : FileFormat.OpenXMLWorkbook;
 			string canonicalOutputPath = outputWorkbookPath.ToCanonicalPath();
 			logger.Debug("Saving workbook to {0} with format {1}", canonicalOutputPath, saveFormat);
-			workbook.SaveAs(outputWorkbookPath, saveFormat);
+			workbook.SaveAs(canonicalOutputPath, saveFormat);
 		}
 
 		public void ProtectWorksheets(string workbookPath)
