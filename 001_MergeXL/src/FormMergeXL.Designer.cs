@@ -272,6 +272,7 @@ namespace MergeXL
             this.statusStripMain.Name = "statusStripMain";
             this.statusStripMain.Size = new System.Drawing.Size(784, 22);
             this.statusStripMain.TabIndex = 2;
+            this.toolStripStatusLabelStatus.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.toolStripStatusLabelStatus.Name = "toolStripStatusLabelStatus";
             this.toolStripStatusLabelStatus.Spring = true;
             this.toolStripStatusLabelStatus.Text = "Ready";

@@ -256,14 +256,19 @@ namespace MergeXL
             listViewSources.Items.Clear();
         }
 
+        /// <summary>
+        /// The parent's status changes with its sources, so the tree and list follow.
+        /// </summary>
         public void AddToTree(WorkbookVertex wbVertex, WorkbookVertex wbParent = null)
         {
             NodesOf(wbParent).Add(NewNode(wbVertex));
+            RefreshTreeAndList();
         }
 
         public void RemoveFromTree(WorkbookVertex wbVertex)
         {
             FindNode(wbVertex)?.Remove();
+            RefreshTreeAndList();
         }
 
         public void SelectInTree(WorkbookVertex wbVertex)
@@ -276,6 +281,7 @@ namespace MergeXL
             var node = FindNode(wbVertex);
             node.Remove();
             NodesOf(wbNewParent).Add(node);
+            RefreshTreeAndList();
         }
 
         public void LoadTree(IEnumerable<WorkbookVertex> rootWorkbooks)
@@ -364,6 +370,11 @@ namespace MergeXL
 
         public void ShowVerifyErrors(IDictionary<string, IEnumerable<VerifyError>> errors)
         {
+            if (!errors.Values.Any(e => e.Any()))
+            {
+                ShowMessage("The workbooks verified have no errors.");
+                return;
+            }
             using (var form = new FormVerifyErrors(errors))
             {
                 form.ShowDialog(this);
@@ -461,6 +472,19 @@ namespace MergeXL
         /// <summary>
         /// The top level for no workbook.
         /// </summary>
+        /// <summary>
+        /// A removed workbook leaves the list.
+        /// </summary>
+        private void RefreshTreeAndList()
+        {
+            RefreshTree();
+            if (listVertex != null && !Cube.App.Workbooks.Contains(listVertex))
+            {
+                ClearList();
+            }
+            RefreshList();
+        }
+
         private TreeNodeCollection NodesOf(WorkbookVertex wbVertex)
         {
             return wbVertex == null ? treeViewWorkbooks.Nodes : FindNode(wbVertex).Nodes;
