@@ -93,7 +93,7 @@ namespace SpreadsheetGear.Windows.Forms
                 tabs.Items.Clear();
                 foreach (IWorksheet ws in value.Worksheets)
                     tabs.Items.Add(new ToolStripButton(ws.Name, null, (s, e) => ActiveSheet = ws));
-                Show(value.ActiveWorksheet ?? value.Worksheets[0]);
+                ShowSheet(value.ActiveWorksheet ?? value.Worksheets[0]);
             }
         }
 
@@ -101,7 +101,7 @@ namespace SpreadsheetGear.Windows.Forms
         public ISheet ActiveSheet
         {
             get => sheet;
-            set { value.Select(); Show((IWorksheet)value); }
+            set { value.Select(); ShowSheet((IWorksheet)value); }
         }
 
         public IWorksheet ActiveWorksheet => sheet;
@@ -131,7 +131,7 @@ namespace SpreadsheetGear.Windows.Forms
             grid.Invalidate();
         }
 
-        void Show(IWorksheet ws)
+        void ShowSheet(IWorksheet ws)
         {
             bool same = sheet != null && sheet.Index == ws.Index;
             sheet = ws;
