@@ -12,9 +12,15 @@ using SpreadsheetGear;
 
 namespace MergeXL
 {
-    [TestFixture]
+    [TestFixture, Apartment(ApartmentState.STA)]
     public class FormCrossSectionsTests
     {
+        /// <summary>
+        /// A dirty application would make the next main window ask to save it.
+        /// </summary>
+        [TearDown]
+        public void TearDown() => Cube.IsAppDirty = false;
+
         /// <summary>
         /// A cross-section added through the Add dialog, given the Debt row, both columns and two
         /// workbooks, calculates into its output workbook.

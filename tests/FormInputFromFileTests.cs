@@ -10,9 +10,15 @@ using SpreadsheetGear;
 
 namespace MergeXL
 {
-    [TestFixture]
+    [TestFixture, Apartment(ApartmentState.STA)]
     public class FormInputFromFileTests
     {
+        /// <summary>
+        /// A dirty application would make the next main window ask to save it.
+        /// </summary>
+        [TearDown]
+        public void TearDown() => Cube.IsAppDirty = false;
+
         /// <summary>
         /// Three lines into two workbooks by code through the form: account 100 maps to row 1,
         /// the line of account 999 goes to the suspense file.
