@@ -19,6 +19,8 @@ namespace SpreadsheetGear.Windows.Forms
             Controls.Add(address);
         }
 
+        protected override System.Drawing.Size DefaultSize => new System.Drawing.Size(300, 23);
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
