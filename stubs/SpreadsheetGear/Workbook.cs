@@ -132,10 +132,9 @@ namespace SpreadsheetGear
             formatter = null;
         }
 
+        /// <summary>The file was read into memory when opened, so only the evaluator's cache is let go; a view may still show the cells.</summary>
         public void Close()
         {
-            Book = null;
-            sheets.Clear();
             evaluator = null;
         }
     }

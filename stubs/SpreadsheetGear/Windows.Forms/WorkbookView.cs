@@ -124,12 +124,10 @@ namespace SpreadsheetGear.Windows.Forms
 
         public void GetLock() => Monitor.Enter(sync);
 
-        /// <summary>Releases the lock and repaints, as cells may have changed under it; a workbook closed under it is no longer shown.</summary>
+        /// <summary>Releases the lock and repaints, as cells may have changed under it.</summary>
         public void ReleaseLock()
         {
             Monitor.Exit(sync);
-            try { _ = workbook?.Worksheets.Count; }
-            catch (NullReferenceException) { workbook = null; sheet = null; tabs.Items.Clear(); } // a closed workbook has no NPOI book
             grid.Invalidate();
         }
 
