@@ -4,7 +4,7 @@ using System.Configuration;
 namespace MergeXL.Properties
 {
     /// <summary>
-    /// User settings, as Visual Studio writes them; Save() keeps them for the next run.
+    /// Settings, as Visual Studio writes them; Save() keeps the user settings for the next run.
     /// </summary>
     internal sealed partial class Settings : ApplicationSettingsBase
     {
@@ -13,12 +13,11 @@ namespace MergeXL.Properties
         /// <summary>
         /// Extension given to new workbooks, without the dot.
         /// </summary>
-        [UserScopedSetting]
+        [ApplicationScopedSetting]
         [DefaultSettingValue("xls")]
         public string DefaultWorkbookExtension
         {
             get { return (string)this["DefaultWorkbookExtension"]; }
-            set { this["DefaultWorkbookExtension"] = value; }
         }
 
         /// <summary>
