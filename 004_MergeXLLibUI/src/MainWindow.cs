@@ -419,10 +419,14 @@ namespace MergeXLLib.UI
             Action<object> progressAction;
             var cts = new CancellationTokenSource();
             view.BeginAsync(out progressAction, cts.Cancel, maximum);
-            var progress = new Progress<object>(progressAction ?? (o => { }));
-            IProgress<object> reporter = new CancellableProgress(progress, cts.Token);
+            var progress = new Progress<object>(o =>
+            {
+                cts.Token.ThrowIfCancellationRequested();
+                if( progressAction != null )
+                    progressAction(o);
+            });
 
-            var task = Task.Run(() => work(reporter, cts.Token), cts.Token);
+            var task = Task.Run(() => work(progress, cts.Token), cts.Token);
             tasks.Add(task.ContinueWith(t =>
                 {
                     view.EndAsync();
@@ -444,24 +448,6 @@ namespace MergeXLLib.UI
                 },
                 TaskScheduler.FromCurrentSynchronizationContext()));
             return cts;
-        }
-
-        private class CancellableProgress : IProgress<object>
-        {
-            private IProgress<object> progress;
-            private CancellationToken token;
-
-            public CancellableProgress(IProgress<object> progress, CancellationToken token)
-            {
-                this.progress = progress;
-                this.token = token;
-            }
-
-            public void Report(object value)
-            {
-                token.ThrowIfCancellationRequested();
-                progress.Report(value);
-            }
         }
 
         // Adds a workbook under parent (or at the top level), which becomes Outdated
