@@ -55,8 +55,7 @@ namespace MergeXL
                         FormTests.Find<CheckedListBox>(form, name).SetItemChecked(i, true);
                 var calculate = FormTests.Find<Button>(form, "buttonCalculate");
                 calculate.PerformClick();
-                while (!calculate.Enabled)
-                    System.Windows.Forms.Application.DoEvents();
+                FormMergeXLTests.PumpUntil(() => calculate.Enabled);
             }
 
             var sheet = Factory.GetWorkbook(Path.Combine(folder, "out.xls")).Worksheets["Sheet1"];

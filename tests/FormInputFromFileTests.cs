@@ -48,8 +48,7 @@ namespace MergeXL
                 Assert.AreEqual("2 data column(s)", FormTests.Find<Label>(form, "labelColumns").Text);
                 var run = FormTests.Find<Button>(form, "buttonRun");
                 run.PerformClick();
-                while (!run.Enabled)
-                    System.Windows.Forms.Application.DoEvents();
+                FormMergeXLTests.PumpUntil(() => run.Enabled);
                 StringAssert.StartsWith("3 item(s) read, 1 skipped.", FormTests.Find<Label>(form, "labelResult").Text);
             }
 

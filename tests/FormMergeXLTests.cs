@@ -52,7 +52,7 @@ namespace MergeXL
         private void Click(string menuItem) => Find<MenuStrip>(form, "menuStripMain").Items.Cast<ToolStripMenuItem>()
             .Select(m => m.DropDownItems[menuItem]).Single(i => i != null).PerformClick();
 
-        private static void PumpUntil(Func<bool> done)
+        internal static void PumpUntil(Func<bool> done)
         {
             for (var end = DateTime.Now.AddSeconds(30); !done() && DateTime.Now < end; Thread.Sleep(10))
                 System.Windows.Forms.Application.DoEvents();

@@ -36,9 +36,8 @@ namespace MergeXL
             InitializeComponent();
 
             this.args = args;
-            Cube.App = new MergeXLLib.Application();
             Cube.Writer = new SpreadsheetGearWriter(); // The Express version writes with SpreadsheetGear
-            Cube.MainWindow = presenter = new MainWindow(this);
+            presenter = new MainWindow(this);
             presenter.NewApp();
             LoadRecentFiles();
         }
@@ -470,9 +469,6 @@ namespace MergeXL
         }
 
         /// <summary>
-        /// The top level for no workbook.
-        /// </summary>
-        /// <summary>
         /// A removed workbook leaves the list.
         /// </summary>
         private void RefreshTreeAndList()
@@ -485,6 +481,9 @@ namespace MergeXL
             RefreshList();
         }
 
+        /// <summary>
+        /// The top level for no workbook.
+        /// </summary>
         private TreeNodeCollection NodesOf(WorkbookVertex wbVertex)
         {
             return wbVertex == null ? treeViewWorkbooks.Nodes : FindNode(wbVertex).Nodes;
