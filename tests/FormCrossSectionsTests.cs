@@ -98,7 +98,7 @@ namespace MergeXL
             EventHandler idle = null;
             idle = (s, e) =>
             {
-                var dlg = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var dlg = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
                 if (dlg == null)
                     return;
                 System.Windows.Forms.Application.Idle -= idle;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using MergeXL.Controls;
@@ -57,6 +58,38 @@ namespace MergeXL
             var c2 = Factory.GetWorkbook(Path.Combine(folder, "c2.xls")).Worksheets["Sheet1"];
             Assert.AreEqual(new object[] { 1d, 2d, 3d, 4d, 21d },
                 new[] { c1.Cells["B2"].Value, c1.Cells["C2"].Value, c2.Cells["B2"].Value, c2.Cells["C2"].Value, c1.Cells["B3"].Value });
+        }
+
+        /// <summary>
+        /// Import reads the account from the used range's second column and the row from its
+        /// third, also where the used range starts below the sheet's first row.
+        /// </summary>
+        [Test]
+        public void RowMapImportBelowFirstRow()
+        {
+            var path = Path.Combine(Directory.CreateDirectory(Path.Combine(MergeXLLib.UI.Tests.TestRoot, "form-iff")).FullName, "rows.xls");
+            var wb = Factory.GetWorkbook();
+            wb.Worksheets[0].Name = "Sheet1";
+            var rows = new object[,] { { "Sales", "S100", 2 }, { "Costs", "C200", 3 } };
+            for (int r = 0; r < 2; r++)
+                for (int c = 0; c < 3; c++)
+                    wb.Worksheets[0].Cells[r + 1, c].Value = rows[r, c];
+            wb.SaveAs(path, FileFormat.Excel8);
+            wb.Close();
+
+            using (var form = new FormIFFRowMap { BlueprintSheetName = "Sheet1" })
+            {
+                form.SetupRows(new[] { 1, 2 }, null);
+                form.Show();
+                FormTests.WhenOpen<Form>(dlg =>
+                {
+                    dlg.Controls.OfType<ComboBox>().Single(c => c.Text == "").Text = path;
+                    dlg.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+                FormTests.Find<Button>(form, "buttonImport").PerformClick();
+                // GetRowMap counts rows from 0: S100 is row 2 and C200 row 3.
+                CollectionAssert.AreEqual(new[] { "S100 1", "C200 2" }, form.GetRowMap().Select(m => m.Key + " " + string.Join(",", m.Value)));
+            }
         }
     }
 }

@@ -239,9 +239,8 @@ namespace MergeXL.Controls {
 
                 var sheetRange = MergeXLLib.Extensions.TrueUsedRange(sheet);
 
-                // Cells is indexed relative to sheetRange while iRow starts at sheetRange.Row, so
-                // the loop covers the right rows only when the used range starts at row 0.
-                for (int iRow = sheetRange.Row; iRow < sheetRange.Row + sheetRange.RowCount; iRow++) {
+                // Cells is indexed relative to sheetRange, so iRow counts from its first row.
+                for (int iRow = 0; iRow < sheetRange.RowCount; iRow++) {
                     var account = Convert.ToString(sheetRange.Cells[iRow, 1].Value);
                     var isAccountEmpty = String.IsNullOrWhiteSpace(account);
 
