@@ -135,6 +135,27 @@ namespace MergeXL
             Assert.AreEqual("spreadsheet_invalid.png", Node(@"Washington Group.xls\Parts.xls\Seattle Parts.xls").ImageKey);
         }
 
+        /// <summary>
+        /// A path changed in Properties is the workbook's path when the saved file opens again.
+        /// </summary>
+        [Test]
+        public void PropertiesPathSavedAndReopened()
+        {
+            Tree.SelectedNode = Node(@"Washington Group.xls\Parts.xls\Seattle Parts.xls");
+            var newPath = Path.Combine(dir, "Seattle Parts 2.xls");
+            File.Copy(Path.Combine(dir, "Seattle Parts.xls"), newPath);
+            WithDialog<FormWorkbookProperties>("toolStripMenuItemProperties", dialog =>
+            {
+                Find<TextBox>(dialog, "textBoxPath").Text = newPath;
+                Find<TextBox>(dialog, "textBoxCode").Text = "SEA2";
+                Find<Button>(dialog, "buttonOK").PerformClick();
+            });
+            Click("toolStripMenuItemSave");
+
+            var wb = MergeXLLib.Application.FromFile(Path.Combine(dir, "Washington Group.mge")).Workbooks.Single(w => w.DisplayName == "Seattle Parts.xls");
+            Assert.AreEqual(new object[] { newPath, "SEA2", false }, new object[] { wb.WorkbookPath.ToCanonicalPath(), wb.Code, wb.IsConsolidated });
+        }
+
         [Test]
         public void BlueprintEditorMarksDataColoured()
         {

@@ -1,6 +1,7 @@
 using System;
 
 using MergeXLLib;
+using MergeXLLib.UI;
 
 namespace MergeXL.Controls
 {
@@ -22,8 +23,13 @@ namespace MergeXL.Controls
             checkBoxConsolidated.Checked = wbVertex.IsConsolidated;
         }
 
+        /// <summary>
+        /// A new path takes the properties of the workbook file there, as AddWorkbook gives them.
+        /// </summary>
         protected override void OnValidData()
         {
+            if (textBoxPath.Text != wbVertex.WorkbookPath)
+                wbVertex.Properties = Cube.App.GetWorkbookProperties(textBoxPath.Text) ?? new WorkbookProperties { WorkbookPath = textBoxPath.Text };
             wbVertex.DisplayName = textBoxDisplayName.Text;
             wbVertex.WorkbookPath = textBoxPath.Text;
             wbVertex.Code = textBoxCode.Text;
