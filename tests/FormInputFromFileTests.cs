@@ -91,5 +91,20 @@ namespace MergeXL
                 CollectionAssert.AreEqual(new[] { "S100 1", "C200 2" }, form.GetRowMap().Select(m => m.Key + " " + string.Join(",", m.Value)));
             }
         }
+
+        /// <summary>
+        /// Insert adds nothing where the blueprint has no data rows to map to.
+        /// </summary>
+        [Test]
+        public void RowMapInsertWithoutDataRows()
+        {
+            using (var form = new FormIFFRowMap())
+            {
+                form.SetupRows(new int[0], null);
+                form.Show();
+                FormTests.Find<Button>(form, "buttonAdd").PerformClick();
+                CollectionAssert.IsEmpty(form.GetRowMap());
+            }
+        }
     }
 }

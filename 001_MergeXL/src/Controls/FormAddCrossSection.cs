@@ -300,7 +300,7 @@ namespace MergeXL.Controls
                 ? MergeXLLib.Application.AppRoot
                 : textBoxDirectory.Text;
 
-            sheetNames = checkedListBoxSheets.CheckedItems.Cast<string>();
+            sheetNames = checkedListBoxSheets.CheckedItems.Cast<string>().ToList();
 
             underlayName = textBoxUnderlayName.Text;
 
@@ -315,11 +315,12 @@ namespace MergeXL.Controls
 
         private void buttonBrowse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderDlg = new FolderBrowserDialog();
-
-            if (folderDlg.ShowDialog(this) == DialogResult.OK)
+            using (FolderBrowserDialog folderDlg = new FolderBrowserDialog())
             {
-                textBoxDirectory.Text = folderDlg.SelectedPath;
+                if (folderDlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    textBoxDirectory.Text = folderDlg.SelectedPath;
+                }
             }
         }
 
@@ -349,16 +350,17 @@ namespace MergeXL.Controls
         /// </summary>
         private void buttonGrouping_Click(object sender, EventArgs e)
         {
-            FormChangeGrouping dlg = new FormChangeGrouping()
+            using (FormChangeGrouping dlg = new FormChangeGrouping()
             {
                 Grouping = this.Grouping,
                 IsRotated = this.IsRotated
-            };
-
-            if (dlg.ShowDialog(this) == DialogResult.OK)
+            })
             {
-                this.Grouping = dlg.Grouping;
-                this.IsRotated = dlg.IsRotated;
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    this.Grouping = dlg.Grouping;
+                    this.IsRotated = dlg.IsRotated;
+                }
             }
         }
 
@@ -377,18 +379,20 @@ namespace MergeXL.Controls
 
         private void radioButtonUnderlaySameDir_CheckedChanged(object sender, EventArgs e)
         {
-            // The underlay radios live in panel1, so they toggle only with each other.
-            textBoxUnderlayDirectory.Enabled = radioButtonUnderlayOtherDir.Checked;
-            buttonUnderlayBrowse.Enabled = radioButtonUnderlayOtherDir.Checked;
+            // The underlay radios live in panel1, so they toggle only with each other. The
+            // directory box and browse button also need the underlay enabled.
+            textBoxUnderlayDirectory.Enabled = checkBoxUnderlay.Checked && radioButtonUnderlayOtherDir.Checked;
+            buttonUnderlayBrowse.Enabled = checkBoxUnderlay.Checked && radioButtonUnderlayOtherDir.Checked;
         }
 
         private void buttonUnderlayBrowse_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderDlg = new FolderBrowserDialog();
-
-            if (folderDlg.ShowDialog(this) == DialogResult.OK)
+            using (FolderBrowserDialog folderDlg = new FolderBrowserDialog())
             {
-                textBoxUnderlayDirectory.Text = folderDlg.SelectedPath;
+                if (folderDlg.ShowDialog(this) == DialogResult.OK)
+                {
+                    textBoxUnderlayDirectory.Text = folderDlg.SelectedPath;
+                }
             }
         }
 

@@ -78,6 +78,8 @@ namespace MergeXL.Controls {
 
             this.RefreshMapCount();
 
+            // Insert needs a blueprint row for the new entry.
+            this.buttonAdd.Enabled = this.rowNumbers.Count > 0;
             this.columnRowNumber.DataSource = this.rowNumbers;
             this.bindingSource = new BindingSource();
             this.bindingSource.DataSource = this.tableRowMap;
@@ -136,8 +138,9 @@ namespace MergeXL.Controls {
             }
             e.ThrowException = false;
             // A row number not in the combo's list raises a data error; instead of throwing, the
-            // cell is reset to the first blueprint row. This fails if rowNumbers is empty.
-            this.dataGridViewRowMap[e.ColumnIndex, e.RowIndex].Value = this.rowNumbers.First();            
+            // cell is reset to the first blueprint row, if there is one.
+            if (this.rowNumbers.Count > 0)
+                this.dataGridViewRowMap[e.ColumnIndex, e.RowIndex].Value = this.rowNumbers.First();            
         }
 
         private void dataGridViewRowMap_CellClick(object sender, DataGridViewCellEventArgs e) {
@@ -167,8 +170,8 @@ namespace MergeXL.Controls {
         private void buttonAdd_Click(object sender, EventArgs e) {
             DataRow row = this.tableRowMap.NewRow();
             row[0] = "[Account]";
-            // New entries default to the first blueprint row, which requires rowNumbers to be
-            // non-empty.
+            // New entries default to the first blueprint row; SetupRows disables Insert when there
+            // is none.
             row[1] = this.rowNumbers.First();
 
             if (this.dataGridViewRowMap.CurrentCell == null) {
@@ -176,11 +179,11 @@ namespace MergeXL.Controls {
             }
             else {
                 // Inserts above the current row so the new entry appears where the user is
-                // working.
-                this.tableRowMap.Rows.InsertAt(row, this.dataGridViewRowMap.CurrentCell.RowIndex);
+                // working. The grid may be sorted, so the table position is that of the row shown.
+                this.tableRowMap.Rows.InsertAt(row, this.tableRowMap.Rows.IndexOf(((DataRowView)this.dataGridViewRowMap.CurrentRow.DataBoundItem).Row));
             }
 
-            var ix = this.tableRowMap.Rows.IndexOf(row);
+            var ix = this.dataGridViewRowMap.Rows.Cast<DataGridViewRow>().First((x) => ((DataRowView)x.DataBoundItem).Row == row).Index;
             this.dataGridViewRowMap.ClearSelection();
             this.dataGridViewRowMap.Rows[ix].Selected = true;
             this.RefreshMapCount();
@@ -216,11 +219,6 @@ namespace MergeXL.Controls {
                 shouldMerge = dlgRes == 0;
             }
 
-            if (!shouldMerge) {
-                // Existing rows are cleared before the workbook is opened, so a failed import
-                // after choosing Overwrite leaves the map empty.
-                this.tableRowMap.Rows.Clear();
-            }
             try {
 
                 var book = Factory.GetWorkbook(dlg.FileName);
@@ -238,6 +236,12 @@ namespace MergeXL.Controls {
                 }
 
                 var sheetRange = MergeXLLib.Extensions.TrueUsedRange(sheet);
+
+                // Existing rows are cleared only once the workbook has been opened and its range
+                // found, so a failed import after choosing Overwrite keeps the map.
+                if (!shouldMerge) {
+                    this.tableRowMap.Rows.Clear();
+                }
 
                 // Cells is indexed relative to sheetRange, so iRow counts from its first row.
                 for (int iRow = 0; iRow < sheetRange.RowCount; iRow++) {
@@ -269,6 +273,7 @@ namespace MergeXL.Controls {
                     }
                 }
                 book.Close();
+                this.RefreshMapCount();
             }
             catch (Exception ex) {
                 MessageBox.Show(ex.Message, "Failed to import row mappings", MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -62,7 +62,7 @@ namespace MergeXL.Controls
     /// </summary>
     public override string ToString()
     {
-      StringBuilder sb = new StringBuilder();
+      StringBuilder sb = new StringBuilder(100);
 
       StrFormatByteSize(this.FileSize, sb, 100);
 
