@@ -86,6 +86,26 @@ namespace MergeXLLib
             CollectionAssert.AreEqual(new[] { 2, 4 }, app.IFFRowMap["Income Statement"]["4100"]);
         }
 
+        /// <summary>
+        /// An older-format file with no blueprint loads its tree without a template.
+        /// </summary>
+        [Test]
+        public void OpenOldFormatWithoutBlueprint()
+        {
+            var path = Path.Combine(UI.Tests.TestRoot, "noblueprint." + Application.AppExtension);
+            using (var zip = new Ionic.Zip.ZipFile())
+            {
+                zip.AddEntry("structure.xml", "<structure><node><id>" + Guid.NewGuid() + "</id><name>Top.xls</name><filePath>" + Application.AppRoot
+                    + "/Top.xls</filePath><code>T</code><type>1</type><lastCalculated>01-02-2012 03:04:05</lastCalculated></node></structure>");
+                zip.Save(path);
+            }
+
+            var app = Application.FromFile(path);
+
+            CollectionAssert.IsEmpty(app.Blueprints);
+            Assert.AreEqual("Top.xls T True", string.Join(" ", app.Workbooks.Select(wb => wb.DisplayName + " " + wb.Code + " " + wb.IsConsolidated)));
+        }
+
         [Test]
         public void FullVersionRefused()
         {

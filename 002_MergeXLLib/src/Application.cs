@@ -333,7 +333,7 @@ namespace MergeXLLib {
             logger.Info("Loading application from {0}", filePath);
             var app = new Application();
             
-            using(var fileStream = new FileStream(filePath, FileMode.Open)) {
+            using(var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read)) {
                 app.Deserialize(fileStream);
             }
 
@@ -345,7 +345,7 @@ namespace MergeXLLib {
             logger.Info("Loading old CBE from {0}", filePath);
             var app = new Application();
             
-            using(var fileStream = new FileStream(filePath, FileMode.Open)) {
+            using(var fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read)) {
                 app.FromOldCBE(fileStream);
             }
 
@@ -371,9 +371,12 @@ namespace MergeXLLib {
                 zipFile = new ZipFile();
             }
 
-            this.Serialize(zipFile);
+            using (zipFile)
+            {
+                this.Serialize(zipFile);
 
-            zipFile.Save(filePath);
+                zipFile.Save(filePath);
+            }
         }
 
         /// <summary>
@@ -611,58 +614,64 @@ namespace MergeXLLib {
 
             logger.Debug("Loading blueprint");
             XElement blueprintElem = structureElem.Element("blueprint");
-            TemplateWorkbookPath = FixIncomingPath(blueprintElem.Element("raw-file-path").Value);
 
             var blueprints = new List<Blueprint>();
             if (blueprintElem != null)
             {
+                TemplateWorkbookPath = FixIncomingPath(blueprintElem.Element("raw-file-path").Value);
                 string fullTemplatePath = TemplateWorkbookPath.ToCanonicalPath();
                 logger.Debug("Loading template workbook from {0}", fullTemplatePath);
                 var templateWorkbook = Factory.GetWorkbook(fullTemplatePath);
-                foreach (XElement blueprintSheetElem in blueprintElem.XPathSelectElements("sheets/bluePrintSheet"))
+                try
                 {
-                    var blueprint = new Blueprint(blueprintSheetElem.Element("sheetName").Value);
-
-                    logger.Trace("Loading blueprint sheet {0}", blueprint.Name);
-                    var sheet = templateWorkbook.Worksheets[blueprint.Name];
-
-                    Assert.IsNotNull(sheet, "Missing sheet {0} from template workbook", blueprint.Name);
-
-                    // The sheet is unprotected before its cell values are read.
-                    sheet.Unprotect(password: null);
-
-                    foreach (XElement cellElem in blueprintSheetElem.Elements("cell"))
+                    foreach (XElement blueprintSheetElem in blueprintElem.XPathSelectElements("sheets/bluePrintSheet"))
                     {
-                        int x = int.Parse(cellElem.Attribute("x").Value);
-                        int y = int.Parse(cellElem.Attribute("y").Value);
-                        int t = int.Parse(cellElem.Attribute("type").Value);
-                        // Cell type codes not defined in BlueprintCell are logged and skipped
-                        // instead of being cast.
-                        if (Enum.IsDefined(typeof (BlueprintCell), t))
+                        var blueprint = new Blueprint(blueprintSheetElem.Element("sheetName").Value);
+
+                        logger.Trace("Loading blueprint sheet {0}", blueprint.Name);
+                        var sheet = templateWorkbook.Worksheets[blueprint.Name];
+
+                        Assert.IsNotNull(sheet, "Missing sheet {0} from template workbook", blueprint.Name);
+
+                        // The sheet is unprotected before its cell values are read.
+                        sheet.Unprotect(password: null);
+
+                        foreach (XElement cellElem in blueprintSheetElem.Elements("cell"))
                         {
-                            BlueprintCell cellType = (BlueprintCell) t;
-                            blueprint[x, y] = cellType;
+                            int x = int.Parse(cellElem.Attribute("x").Value);
+                            int y = int.Parse(cellElem.Attribute("y").Value);
+                            int t = int.Parse(cellElem.Attribute("type").Value);
+                            // Cell type codes not defined in BlueprintCell are logged and skipped
+                            // instead of being cast.
+                            if (Enum.IsDefined(typeof (BlueprintCell), t))
+                            {
+                                BlueprintCell cellType = (BlueprintCell) t;
+                                blueprint[x, y] = cellType;
 
-                            if (cellType == BlueprintCell.ColumnName)
-                            {
-                                // SpreadsheetGear indexes Cells by [row, column], so y comes
-                                // first. The value is formatted and trimmed; an empty cell gives
-                                // "".
-                                blueprint.ColumnNameMap[x] = string.Format("{0}", sheet.Cells[y, x].Value).Trim();
+                                if (cellType == BlueprintCell.ColumnName)
+                                {
+                                    // SpreadsheetGear indexes Cells by [row, column], so y comes
+                                    // first. The value is formatted and trimmed; an empty cell gives
+                                    // "".
+                                    blueprint.ColumnNameMap[x] = string.Format("{0}", sheet.Cells[y, x].Value).Trim();
+                                }
+                                else if (cellType == BlueprintCell.RowName)
+                                {
+                                    blueprint.RowNameMap[y] = string.Format("{0}", sheet.Cells[y, x].Value).Trim();
+                                }
                             }
-                            else if (cellType == BlueprintCell.RowName)
-                            {
-                                blueprint.RowNameMap[y] = string.Format("{0}", sheet.Cells[y, x].Value).Trim();
+                            else {
+                                logger.Debug("Skipping blueprint cell with type {0}", t);
                             }
                         }
-                        else {
-                            logger.Debug("Skipping blueprint cell with type {0}", t);
-                        }
+                        blueprints.Add(blueprint);
                     }
-                    blueprints.Add(blueprint);
                 }
-
-                templateWorkbook.Close();
+                finally
+                {
+                    // Closed also when a sheet is missing or a cell fails to parse.
+                    templateWorkbook.Close();
+                }
             }
 
             Blueprints = blueprints;
@@ -862,6 +871,7 @@ namespace MergeXLLib {
                 bp.ColumnNameMap = bp.Cells(BlueprintCell.ColumnName).ToDictionary(c => c.Column, c => string.Format("{0}", sheet.Cells[c.Row, c.Column].Value).Trim());
                 bp.RowNameMap = bp.Cells(BlueprintCell.RowName).ToDictionary(c => c.Row, c => string.Format("{0}", sheet.Cells[c.Row, c.Column].Value).Trim());
             }
+            wb.Close();
         }
 
         /// <summary>

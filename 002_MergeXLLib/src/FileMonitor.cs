@@ -32,9 +32,9 @@ namespace MergeXLLib
 				try
 				{
 					var watcher = new FileSystemWatcher(dirName);
-					// FileName covers create, delete and rename events; LastWrite and LastAccess
-					// raise Changed events.
-					watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite | NotifyFilters.LastAccess;
+					// FileName covers create, delete and rename events; LastWrite raises Changed
+					// events. A file that is only read raises none.
+					watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite;
 					watcher.Renamed += Watcher_Renamed;
 					watcher.Deleted += Watcher_Deleted;
 					watcher.Created += Watcher_Created;
@@ -57,7 +57,12 @@ namespace MergeXLLib
 		public static void ResetWatchers()
 		{
 			watchPaths.Clear();
-			// Watchers are dropped from the map without being disabled or disposed.
+			// Watchers are disabled and disposed before they are dropped, so none keeps firing.
+			foreach (var watcher in watchers.Values)
+			{
+				watcher.EnableRaisingEvents = false;
+				watcher.Dispose();
+			}
 			watchers.Clear();
 		}
 

@@ -318,62 +318,67 @@ namespace MergeXLLib
 			// Write to temporary names 
 			var tempNames = new List<TempFileCollection>();
 			var pathMap = new Dictionary<string, string>();
-			foreach (var kv in workbooks)
+			try
 			{
-				var workbookPath = kv.Key;
-				var workbook = kv.Value;
+				foreach (var kv in workbooks)
+				{
+					var workbookPath = kv.Key;
+					var workbook = kv.Value;
 		
-				// Make sure we can write to the workbook
-				try
-				{
-					// Opening for write and closing at once checks access before any output is
-					// produced; a locked file stops the whole run before originals are touched.
-					using (File.OpenWrite(workbookPath)){}
+					// Make sure we can write to the workbook
+					try
+					{
+						// Opening for write and closing at once checks access before any output is
+						// produced; a locked file stops the whole run before originals are touched.
+						using (File.OpenWrite(workbookPath)){}
+					}
+					catch (Exception ex)
+					{
+						logger.Error("Workbook is not writable: {0}", workbookPath);
+						throw new WorkbookNotWritableException(workbookPath, ex);
+					}
+
+					var temps = new TempFileCollection();
+					tempNames.Add(temps);
+					// Substring(1) drops the dot from the extension; a path with no extension makes
+					// Substring throw.
+					var tempName = temps.AddExtension(Path.GetExtension(workbookPath).Substring(1));
+
+					logger.Debug("Writing workbook {0} to {1}", workbookPath, tempName);
+
+					// Don't support ranges for now
+					writer.WriteWithTemplate(templateWorkbookPath, workbook.Worksheets.Cast<IWorksheet>(), tempName, false, null);
+					// The map runs from temporary file to original, so the copy loop below overwrites
+					// each original with its conformed version.
+					pathMap[tempName] = workbookPath;
+
+					if (progress != null)
+						progress.Report(workbookPath);
 				}
-				catch (Exception ex)
+
+				if (token.IsCancellationRequested)
 				{
-					logger.Error("Workbook is not writable: {0}", workbookPath);
-					throw new WorkbookNotWritableException(workbookPath, ex);
+					logger.Debug("Cancelled before write");
+					return;
 				}
 
-				var temps = new TempFileCollection();
-				tempNames.Add(temps);
-				// Substring(1) drops the dot from the extension; a path with no extension makes
-				// Substring throw.
-				var tempName = temps.AddExtension(Path.GetExtension(workbookPath).Substring(1));
-
-				logger.Debug("Writing workbook {0} to {1}", workbookPath, tempName);
-
-				// Don't support ranges for now
-				writer.WriteWithTemplate(templateWorkbookPath, workbook.Worksheets.Cast<IWorksheet>(), tempName, false, null);
-				// The map runs from temporary file to original, so the copy loop below overwrites
-				// each original with its conformed version.
-				pathMap[tempName] = workbookPath;
-
-				if (progress != null)
-					progress.Report(workbookPath);
+				// Rewrite the original ones 
+				foreach (var kv in pathMap)
+				{
+					// Originals are replaced only after every temporary file was written, so a failure
+					// while writing leaves every original unchanged.
+					File.Copy(kv.Key, kv.Value, true);
+				}
 			}
-
-			if (token.IsCancellationRequested)
+			finally
 			{
-				logger.Debug("Cancelled before write");
-				return;
-			}
-
-			// Rewrite the original ones 
-			foreach (var kv in pathMap)
-			{
-				// Originals are replaced only after every temporary file was written, so a failure
-				// while writing leaves every original unchanged.
-				File.Copy(kv.Key, kv.Value, true);
-			}
-
-			// We need to make sure to delete the temp files that were created for the conform
-			foreach (var temp in tempNames)
-			{
-				// Temporary files are deleted only after the copies succeed; an exception or
-				// cancellation earlier leaves them on disk.
-				temp.Delete();
+				// We need to make sure to delete the temp files that were created for the conform
+				foreach (var temp in tempNames)
+				{
+					// Temporary files are deleted also when the run is cancelled or fails after some
+					// of them were written.
+					temp.Delete();
+				}
 			}
 		}
 

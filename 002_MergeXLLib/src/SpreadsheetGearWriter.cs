@@ -58,10 +58,10 @@ namespace MergeXLLib
 				}
 				templateSheet.Unprotect(null);
 				var usedRange = group.TrueUsedRange();
-				// The destination spans one row and column more than the used range; the paste
-				// fills from the top-left corner.
+				// The destination covers the same cells as the used range; both corners are
+				// inclusive.
 				var destRange = templateSheet.Cells[usedRange.Row, usedRange.Column,
-					usedRange.Row + usedRange.RowCount, usedRange.Column + usedRange.ColumnCount];
+					usedRange.Row + usedRange.RowCount - 1, usedRange.Column + usedRange.ColumnCount - 1];
 				usedRange.Copy(destRange, PasteType.Values, pasteOperation, true, false);
 
 				// Clearing runs after the paste, so listed cells end up empty whatever the input
@@ -81,6 +81,7 @@ namespace MergeXLLib
 			string canonicalOutputPath = outputWorkbookPath.ToCanonicalPath();
 			logger.Debug("Saving workbook to {0} with format {1}", canonicalOutputPath, saveFormat);
 			workbook.SaveAs(canonicalOutputPath, saveFormat);
+			workbook.Close();
 		}
 
 		public void ProtectWorksheets(string workbookPath)
