@@ -159,6 +159,7 @@ namespace MergeXLLib.Excel {
             if (isDirty) {
                 workbook.Save();
             }
+            workbook.Close(false);
             Marshal.FinalReleaseComObject(workbook);
             workbook = null;
         }

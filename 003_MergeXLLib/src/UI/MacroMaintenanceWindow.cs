@@ -55,6 +55,8 @@ namespace MergeXLLib.UI {
             // The .xlsm extension matches the macro-enabled format used for the save.
             macroWorkbookPath = tempFile.AddExtension("xlsm");
             workbook.SaveAs(macroWorkbookPath, Excel.XlFileFormat.xlOpenXMLWorkbookMacroEnabled);
+            // Closed here, so the copy opened for editing below is not locked.
+            workbook.Close(false);
             // Records the starting sheet before the user opens the copy to edit its macro.
             startSheet = Maintenance.GetActiveSheet(ExcelApp, macroWorkbookPath);
             System.Diagnostics.Process.Start(macroWorkbookPath);
@@ -96,11 +98,13 @@ namespace MergeXLLib.UI {
                 }
 
                 // The temporary macro workbook is deleted once the run ends, whether it succeeded,
-                // failed or was cancelled.
+                // failed or was cancelled, so the next run needs the template edited again.
                 if (tempFile != null) {
                     tempFile.Delete();
                     tempFile = null;
                 }
+                macroWorkbookPath = null;
+                startSheet = null;
             }, TaskScheduler.FromCurrentSynchronizationContext());
 
             // Start the maintenance task.
