@@ -130,11 +130,12 @@ namespace MergeXLLib.UI
 
             view.BeginCalculate();
 
-            // The lambda reads selectedSection when it runs, not when it is created, so choosing
-            // another section before Start is reached would change what is computed.
+            // The section is taken now, so choosing or deleting another section while the task
+            // waits to run does not change what is computed.
+            var section = selectedSection;
             calculateTask = new Task( () =>
             {
-                CrossSection.SliceAndWrite(selectedSection, Cube.App.Blueprints, Cube.App.TemplateWorkbookPath, Cube.Writer);
+                CrossSection.SliceAndWrite(section, Cube.App.Blueprints, Cube.App.TemplateWorkbookPath, Cube.Writer);
                 } 
             );
             // Continues on the UI synchronisation context, so Calculate must be called on the UI

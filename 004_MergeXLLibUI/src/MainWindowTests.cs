@@ -247,9 +247,8 @@ namespace MergeXLLib.UI
     public void AddTopLevelFolderRelativePathBlankApp()
     {
       mockView.Setup(v => v.GetNewWorkbookPath()).Returns(string.Format("{0}/top.xls", Application.AppRoot));
-      // No assertion; the test passes as long as no exception escapes while the app has no file
-      // path.
-      mainWindow.AddWorkbook(false, true);
+      // Only a consolidated workbook may be top level; it is added while the app has no file path.
+      Assert.IsNotNull(mainWindow.AddWorkbook(true, true), "Workbook was not added");
     }
 
     [Test]
