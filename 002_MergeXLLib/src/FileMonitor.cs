@@ -57,10 +57,9 @@ namespace MergeXLLib
 		public static void ResetWatchers()
 		{
 			watchPaths.Clear();
-			// Watchers are disabled and disposed before they are dropped, so none keeps firing.
+			// Watchers are disposed before they are dropped, so none keeps firing.
 			foreach (var watcher in watchers.Values)
 			{
-				watcher.EnableRaisingEvents = false;
 				watcher.Dispose();
 			}
 			watchers.Clear();

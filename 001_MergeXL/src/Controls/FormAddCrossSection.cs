@@ -380,9 +380,8 @@ namespace MergeXL.Controls
         private void radioButtonUnderlaySameDir_CheckedChanged(object sender, EventArgs e)
         {
             // The underlay radios live in panel1, so they toggle only with each other. The
-            // directory box and browse button also need the underlay enabled.
-            textBoxUnderlayDirectory.Enabled = checkBoxUnderlay.Checked && radioButtonUnderlayOtherDir.Checked;
-            buttonUnderlayBrowse.Enabled = checkBoxUnderlay.Checked && radioButtonUnderlayOtherDir.Checked;
+            // underlay box's handler sets what also depends on the underlay being enabled.
+            checkBoxUnderlay_CheckedChanged(sender, e);
         }
 
         private void buttonUnderlayBrowse_Click(object sender, EventArgs e)
