@@ -131,9 +131,9 @@ namespace MergeXLLib {
                 yield return wbVertex;
             }
             
-            foreach(var child in Targets(wbVertex)) {
-                foreach(var descendant in TargetsTransitive(child, includeThisWorkbook: true)) {
-                    yield return descendant;
+            foreach(var parent in Targets(wbVertex)) {
+                foreach(var ancestor in TargetsTransitive(parent, includeThisWorkbook: true)) {
+                    yield return ancestor;
                 }
             }
         }

@@ -316,7 +316,7 @@ namespace MergeXLLib
 			}
 
 			// Write to temporary names 
-			var tempNames = new List<TempFileCollection>();
+			var tempFileCollections = new List<TempFileCollection>();
 			var pathMap = new Dictionary<string, string>();
 			try
 			{
@@ -339,14 +339,14 @@ namespace MergeXLLib
 					}
 
 					var temps = new TempFileCollection();
-					tempNames.Add(temps);
+					tempFileCollections.Add(temps);
 					// Substring(1) drops the dot from the extension; a path with no extension makes
 					// Substring throw.
 					var tempName = temps.AddExtension(Path.GetExtension(workbookPath).Substring(1));
 
 					logger.Debug("Writing workbook {0} to {1}", workbookPath, tempName);
 
-					// Don't support ranges for now
+					// No cells are cleared
 					writer.WriteWithTemplate(templateWorkbookPath, workbook.Worksheets.Cast<IWorksheet>(), tempName, false, null);
 					// The map runs from temporary file to original, so the copy loop below overwrites
 					// each original with its conformed version.
@@ -373,7 +373,7 @@ namespace MergeXLLib
 			finally
 			{
 				// We need to make sure to delete the temp files that were created for the conform
-				foreach (var temp in tempNames)
+				foreach (var temp in tempFileCollections)
 				{
 					// Temporary files are deleted also when the run is cancelled or fails after some
 					// of them were written.

@@ -41,23 +41,23 @@ namespace MergeXLLib
 			// replacing them.
 			PasteOperation pasteOperation = addToExisting ? PasteOperation.Add : PasteOperation.None;
 
-			foreach (IWorksheet group in inputSheets)
+			foreach (IWorksheet inputSheet in inputSheets)
 			{
 				// Both sheets are unprotected first, since protected sheets would block the paste
 				// and clearing.
-				group.Unprotect(null);
-				sheetNames.Add(group.Name);
-				IWorksheet templateSheet = workbook.Worksheets[group.Name];
+				inputSheet.Unprotect(null);
+				sheetNames.Add(inputSheet.Name);
+				IWorksheet templateSheet = workbook.Worksheets[inputSheet.Name];
 				// An input sheet with no template counterpart gets a new sheet of the same name,
 				// so no input data is dropped.
 				if (templateSheet == null)
 				{
-					logger.Debug("Adding missing sheet {0}", group.Name);
+					logger.Debug("Adding missing sheet {0}", inputSheet.Name);
 					templateSheet = workbook.Worksheets.Add();
-					templateSheet.Name = group.Name;
+					templateSheet.Name = inputSheet.Name;
 				}
 				templateSheet.Unprotect(null);
-				var usedRange = group.TrueUsedRange();
+				var usedRange = inputSheet.TrueUsedRange();
 				// The destination covers the same cells as the used range; both corners are
 				// inclusive.
 				var destRange = templateSheet.Cells[usedRange.Row, usedRange.Column,
@@ -66,9 +66,9 @@ namespace MergeXLLib
 
 				// Clearing runs after the paste, so listed cells end up empty whatever the input
 				// held.
-				if (cellsToClear != null && cellsToClear.ContainsKey(group))
+				if (cellsToClear != null && cellsToClear.ContainsKey(inputSheet))
 				{
-					foreach (var cell in cellsToClear[group])
+					foreach (var cell in cellsToClear[inputSheet])
 					{
 						templateSheet.Cells[cell.Row, cell.Column].ClearContents();
 					}

@@ -39,14 +39,14 @@ namespace MergeXLLib.Excel {
             Assert.IsTrue(ext == ".xls" || ext == ".xlsx", "Unsupported output file extension: {0}", ext);
             templateWorkbookPath = templateWorkbookPath.ToCanonicalPath();
             outputWorkbookPath = outputWorkbookPath.ToCanonicalPath();
-            var tempOutput = new TempFileCollection();
-            var tempInput = tempOutput.AddExtension("xls");
-            logger.Trace("Writing input data to temporary workbook: {0}", tempInput);
+            var tempFiles = new TempFileCollection();
+            var tempWorkbookPath = tempFiles.AddExtension("xls");
+            logger.Trace("Writing input data to temporary workbook: {0}", tempWorkbookPath);
 
             // Copy input sheets to temporary workbook
             var workbook = Factory.GetWorkbook();
             Dictionary<string, string> copyRanges = new Dictionary<string, string>();
-            PasteOperation addLinks = addToExisting ? PasteOperation.Add : PasteOperation.None;
+            PasteOperation pasteOperation = addToExisting ? PasteOperation.Add : PasteOperation.None;
             foreach (var inputSheet in inputSheets) {
                 var sheet = workbook.Worksheets[inputSheet.Name];
                 if (sheet == null) {
@@ -64,20 +64,20 @@ namespace MergeXLLib.Excel {
                 copyRanges[inputSheet.Name] = copyRange;
                 // Source and target use the same address, so cells keep their positions when later
                 // pasted into the template.
-                inputSheet.Range[copyRange].Copy(sheet.Range[copyRange], PasteType.Formulas, addLinks, true, false);
+                inputSheet.Range[copyRange].Copy(sheet.Range[copyRange], PasteType.Formulas, pasteOperation, true, false);
             }
             // Excel8 matches the .xls extension of the temporary file.
-            workbook.SaveAs(tempInput, FileFormat.Excel8);
+            workbook.SaveAs(tempWorkbookPath, FileFormat.Excel8);
 
             Excel.Workbook template = excelApp.Workbooks.Open(templateWorkbookPath);
             // Links are not updated, so external references in the copied formulas are left as
             // written.
-            Excel.Workbook output = excelApp.Workbooks.Open(tempInput, Excel.XlUpdateLinks.xlUpdateLinksNever);
+            Excel.Workbook tempWorkbook = excelApp.Workbooks.Open(tempWorkbookPath, Excel.XlUpdateLinks.xlUpdateLinksNever);
             foreach (var inputSheet in inputSheets) {
                 logger.Trace(inputSheet.Name);
                 inputSheet.Unprotect(null);
-                Excel.Worksheet outputSheet = output.Worksheets[inputSheet.Name];
-                outputSheet.Unprotect(Missing.Value);
+                Excel.Worksheet tempSheet = tempWorkbook.Worksheets[inputSheet.Name];
+                tempSheet.Unprotect(Missing.Value);
                 Excel.Worksheet templateSheet = null;
                 // Indexing by a missing sheet name throws, and the catch then adds that sheet to
                 // the template.
@@ -91,11 +91,11 @@ namespace MergeXLLib.Excel {
                 templateSheet.Unprotect(Missing.Value);
                 var copyRange = copyRanges[inputSheet.Name];
                 logger.Trace("Copying range {0}", copyRange);
-                Excel.Range copyTop = outputSheet.Range[copyRange];
-                Excel.Range copyBottom = templateSheet.Range[copyRange];
-                copyTop.Copy();
+                Excel.Range sourceRange = tempSheet.Range[copyRange];
+                Excel.Range targetRange = templateSheet.Range[copyRange];
+                sourceRange.Copy();
                 // Only formulas are pasted, so the template's formatting is kept.
-                copyBottom.PasteSpecial(Excel.XlPasteType.xlPasteFormulas, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone, true, false);
+                targetRange.PasteSpecial(Excel.XlPasteType.xlPasteFormulas, Excel.XlPasteSpecialOperation.xlPasteSpecialOperationNone, true, false);
                 // Clears the copy marquee before the next sheet is copied.
                 excelApp.CutCopyMode = 0;
                 if (cellsToClear != null && cellsToClear.ContainsKey(inputSheet)) foreach (var cell in cellsToClear[inputSheet]) {
@@ -109,20 +109,20 @@ namespace MergeXLLib.Excel {
                 templateSheet.Range["A1"].Select();
                 // Each COM reference is released so the Excel process is not kept alive by this
                 // code.
-                Marshal.FinalReleaseComObject(copyTop);
-                copyTop = null;
-                Marshal.FinalReleaseComObject(copyBottom);
-                copyBottom = null;
+                Marshal.FinalReleaseComObject(sourceRange);
+                sourceRange = null;
+                Marshal.FinalReleaseComObject(targetRange);
+                targetRange = null;
                 Marshal.FinalReleaseComObject(templateSheet);
                 templateSheet = null;
-                Marshal.FinalReleaseComObject(outputSheet);
-                outputSheet = null;
+                Marshal.FinalReleaseComObject(tempSheet);
+                tempSheet = null;
             }
             // Closes the temporary workbook without saving so the temporary files can be deleted
             // at the end.
-            output.Close(false, Missing.Value, Missing.Value);
-            Marshal.FinalReleaseComObject(output);
-            output = null;
+            tempWorkbook.Close(false, Missing.Value, Missing.Value);
+            Marshal.FinalReleaseComObject(tempWorkbook);
+            tempWorkbook = null;
             // Removes any existing file first so SaveAs does not run into it.
             if (File.Exists(outputWorkbookPath)) {
                 File.Delete(outputWorkbookPath);  // If this fails, maybe there's another FileStream open.
@@ -132,7 +132,7 @@ namespace MergeXLLib.Excel {
             template.Close(Missing.Value, Missing.Value, Missing.Value);
             Marshal.FinalReleaseComObject(template);
             template = null;
-            tempOutput.Delete();  // Don't bother with catch; just let the parent view handle the exception.
+            tempFiles.Delete();  // Don't bother with catch; just let the parent view handle the exception.
         }
 
         public void ProtectWorksheets(string workbookPath) {
@@ -141,7 +141,7 @@ namespace MergeXLLib.Excel {
                 return;
             }
 
-            // Canonicalize the output workbook path.
+            // Canonicalize the workbook path.
             workbookPath = workbookPath.ToCanonicalPath();
 
             // Protect the worksheets.
