@@ -51,11 +51,11 @@ namespace MergeXLLib.UI
         /// cell gets that type. A sheet is shown as designated only while it still has at least one
         /// marked cell.
         /// </summary>
-        public void SetCells(string blueprintName, IEnumerable<Cell> cells, BlueprintCell? cellType = null)
+        public void SetCells(string sheetName, IEnumerable<Cell> cells, BlueprintCell? cellType = null)
         {
             logger.Trace("SetCells");
 
-            var bp = AddOrGetBlueprint(blueprintName);
+            var bp = AddOrGetBlueprint(sheetName);
             if( bp == null )
                 return;  // w-t-f?
 
@@ -72,7 +72,7 @@ namespace MergeXLLib.UI
 
             view.ColorCells(cells, cellType);
 
-            view.SetSheetDesignated(blueprintName, bp.Cells().Any());
+            view.SetSheetDesignated(sheetName, bp.Cells().Any());
 
             Cube.IsAppDirty = true;
         }

@@ -58,7 +58,7 @@ namespace MergeXLLib.UI
 
             // Except compares with the type's equality, and also removes duplicates from the
             // remaining sequence.
-            Cube.App.CrossSections = Cube.App.CrossSections.Except(new[] { selectedSection }).ToArray<CrossSection>();
+            Cube.App.CrossSections = Cube.App.CrossSections.Except(new[] { selectedSection }).ToArray();
             Cube.IsAppDirty = true;
 
             // Remove from the treeview
@@ -71,12 +71,12 @@ namespace MergeXLLib.UI
         {
             logger.Trace("AddNew");
 
-            var section = default(CrossSection);
+            CrossSection section;
             // When the dialog is cancelled the returned section is whatever GetNewDetails put in
             // the out parameter, so callers must check it.
             if( view.GetNewDetails(out section) )
             {
-                Cube.App.CrossSections = Cube.App.CrossSections.Concat(new[] { section }).ToArray<CrossSection>();
+                Cube.App.CrossSections = Cube.App.CrossSections.Concat(new[] { section }).ToArray();
                 Cube.IsAppDirty = true;
 
                 // Add to the treeview
