@@ -33,13 +33,13 @@ namespace MergeXL
                        }
                        break;
                    case MergeXLLib.UI.WorkbookStatus.Updated:
-                       key = isExpanded ? "folder_updated_open.png" : "folder_updated_closed.png"; ;
+                       key = isExpanded ? "folder_updated_open.png" : "folder_updated_closed.png";
                        break;
                    case MergeXLLib.UI.WorkbookStatus.Invalid:
                        key = isExpanded ? "folder_invalid_open.png" : "folder_invalid_closed.png";
                        break;
                    case MergeXLLib.UI.WorkbookStatus.Missing:
-                       key = isExpanded ? "folder_missing_open.png" : "folder_missing_closed.png"; ;
+                       key = isExpanded ? "folder_missing_open.png" : "folder_missing_closed.png";
                        break;
                }
            }

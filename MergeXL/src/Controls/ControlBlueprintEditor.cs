@@ -207,7 +207,7 @@ namespace MergeXL.Controls
 			SpreadsheetGear.IWorksheet worksheet = workbook.ActiveWorksheet;
 			if (cellType != null)
 			{
-				int colorIdx = Extensions.ToColorIndex(cellType.Value);
+				int colorIdx = cellType.Value.ToColorIndex();
 				// For Clear the pattern is removed, so no fill shows even though a colour index is
 				// set.
 				Pattern pattern = cellType == BlueprintCell.Clear ? Pattern.None : Pattern.Solid;
@@ -222,7 +222,7 @@ namespace MergeXL.Controls
 				foreach (var c in cells)
 				{
 					// Without a cellType, each cell takes the colour of its own Type.
-					worksheet.Cells[c.Row, c.Column].Interior.ColorIndex = Extensions.ToColorIndex(c.Type);
+					worksheet.Cells[c.Row, c.Column].Interior.ColorIndex = c.Type.ToColorIndex();
 					worksheet.Cells[c.Row, c.Column].Interior.Pattern = Pattern.Solid;
 				}
 			}

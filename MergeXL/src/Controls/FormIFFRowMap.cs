@@ -62,16 +62,16 @@ namespace MergeXL.Controls {
 
         #region Methods
 
-        public void SetupRows(IEnumerable<int> bluePrintRowNumbers, IDictionary<string, IList<int>> existingRowMappings) {
+        public void SetupRows(IEnumerable<int> blueprintRowNumbers, IDictionary<string, IList<int>> existingRowMappings) {
             this.tableRowMap.Rows.Clear();
 
             // Blueprint row numbers arrive 0-based and are shown 1-based, so 0 appears as 1 in the
             // combo list. GetRowMap subtracts the 1 again, so both ends must change together.
-            this.rowNumbers = bluePrintRowNumbers.Select((x) => (x + 1)).ToList();
+            this.rowNumbers = blueprintRowNumbers.Select((x) => (x + 1)).ToList();
             if (existingRowMappings != null) {
                 foreach (KeyValuePair<string, IList<int>> entry in existingRowMappings) {
                     foreach (int rowNumber in entry.Value) {
-                        this.tableRowMap.Rows.Add(new object[] { entry.Key, rowNumber + 1 });
+                        this.tableRowMap.Rows.Add(entry.Key, rowNumber + 1);
                     }
                 }
             }
@@ -97,20 +97,20 @@ namespace MergeXL.Controls {
 
             IDictionary<string, IList<int>> map = new Dictionary<string, IList<int>>();
 
-            foreach (DataRow row in this.tableRowMap.Rows.Cast<DataRow>()) {
+            foreach (DataRow row in this.tableRowMap.Rows) {
                 string account = Convert.ToString(row[0]);
                 // Converts the shown 1-based row back to 0-based, so row 5 in the grid is returned
                 // as 4.
                 int rowNumber = Convert.ToInt32(row[1]) - 1;
 
-                IList<int> rowNumbers = null;
+                IList<int> accountRows;
                 // Accounts may map to several rows; duplicate account entries are grouped under
                 // one key.
-                if (!map.TryGetValue(account, out rowNumbers)) {
-                    rowNumbers = new List<int>();
-                    map[account] = rowNumbers;
+                if (!map.TryGetValue(account, out accountRows)) {
+                    accountRows = new List<int>();
+                    map[account] = accountRows;
                 }
-                rowNumbers.Add(rowNumber);
+                accountRows.Add(rowNumber);
             }
             return map;
         }
@@ -235,7 +235,7 @@ namespace MergeXL.Controls {
                     }
                 }
 
-                var sheetRange = MergeXLLib.Extensions.TrueUsedRange(sheet);
+                var sheetRange = sheet.TrueUsedRange();
 
                 // Existing rows are cleared only once the workbook has been opened and its range
                 // found, so a failed import after choosing Overwrite keeps the map.
@@ -265,11 +265,11 @@ namespace MergeXL.Controls {
                             break;
                     }
 
-                    var row = 0;
+                    int row;
                     // Rows whose row cell is not an integer are dropped silently. The parsed value
                     // is stored as written, without the 1-based shift applied in SetupRows.
                     if (Int32.TryParse(txRow, out row)) {
-                        this.tableRowMap.Rows.Add(new object[] { account, row });
+                        this.tableRowMap.Rows.Add(account, row);
                     }
                 }
                 book.Close();
