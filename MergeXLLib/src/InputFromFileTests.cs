@@ -330,13 +330,13 @@ namespace MergeXLLib
 
             // check that each code has correct number of values
 
-            int accountsWithMapping =
+            int mappedRowCount =
                 app.IFFRowMap[sheetName]
                     .SelectMany(accountRows => accountRows.Value)
                     .Distinct()
                     .Count();
 
-            var expectedCount = accountsWithMapping * valuesCount;
+            var expectedCount = mappedRowCount * valuesCount;
 
             foreach (var result in results)
             {
@@ -373,7 +373,7 @@ namespace MergeXLLib
 
             var groups = new HashSet<string>(app.Workbooks.Select(v => v.Code));
 
-            var mapping = Enumerable.Range(0, valuesCount).ToDictionary(i => i, i => new[] { i }.AsEnumerable()); ;
+            var mapping = Enumerable.Range(0, valuesCount).ToDictionary(i => i, i => new[] { i }.AsEnumerable());
 
             var bp = app.Blueprints.First(b => b.Name == sheetName);
 
@@ -395,8 +395,8 @@ namespace MergeXLLib
 
             // The workbooks in this folder start with data in mapped cells, so every sheet must
             // report cleared cells.
-            foreach (var clearedCount in resultCleared.Values) 
-                CollectionAssert.IsNotEmpty(clearedCount);
+            foreach (var cleared in resultCleared.Values) 
+                CollectionAssert.IsNotEmpty(cleared);
 
             // check that each code has correct number of values
             
@@ -440,17 +440,12 @@ namespace MergeXLLib
         {
             char[] endLine = Environment.NewLine.ToCharArray();
 
-            var sbSrc = new StringBuilder();
-            sbSrc.AppendLine("code1 account1 1 2 3 4 5 : comment");
-            sbSrc.AppendLine("code2 account2 1 2 3 4 5");
-            var source = Encoding.UTF8.GetBytes(sbSrc.ToString());
-
-            // create expected stream
-            using (var expected = new StringReader(string.Join(Environment.NewLine, 
+            // create input stream
+            using (var input = new StringReader(string.Join(Environment.NewLine, 
                 "xxx : yyy",
                 "zzz")))
             {
-                var actual = new CommentStripperTextReader(expected, ':');
+                var actual = new CommentStripperTextReader(input, ':');
 
                 // xxx : yyy ==> xxx
                 Assert.AreEqual('x', actual.Read(), "x 1");
@@ -462,7 +457,7 @@ namespace MergeXLLib
                 // and two chars (CR LF) on Windows. Stripping a comment must not swallow the line
                 // end.
                 foreach (var ch in endLine)
-                    Assert.AreEqual((int) ch, actual.Read(), "line char [1]");
+                    Assert.AreEqual(ch, actual.Read(), "line char [1]");
 
                 Assert.AreEqual('z', actual.Read(), "z 1");
                 Assert.AreEqual('z', actual.Read(), "z 2");

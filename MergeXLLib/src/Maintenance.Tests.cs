@@ -75,7 +75,7 @@ namespace MergeXLLib
 
 			IWorkbook templateWorkbook = Factory.GetWorkbook();
 			IWorksheet templateSheet = templateWorkbook.Worksheets.Add();
-			((ISheet)templateSheet).Name = blueprint.Name;
+			templateSheet.Name = blueprint.Name;
 			foreach (var cell in blueprint.Cells())
 			{
 				switch (cell.Type)
@@ -107,7 +107,7 @@ namespace MergeXLLib
 
 			IWorkbook inputWorkbook = Factory.GetWorkbook();
 			IWorksheet inputSheet = inputWorkbook.Worksheets.Add();
-			((ISheet)inputSheet).Name = blueprint.Name;
+			inputSheet.Name = blueprint.Name;
 			// Each corrupted cell adds exactly one expected error, so counts and messages can be
 			// compared one to one.
 			List<VerifyError> expectedErrors = new List<VerifyError>();

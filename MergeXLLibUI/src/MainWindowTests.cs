@@ -166,26 +166,26 @@ namespace MergeXLLib.UI
       Assert.AreEqual(WorkbookStatus.Updated, mainWindow.GetWorkbookStatus(wbPart), "Parts.xls should be up to date");
       // Targets of Parts.xls holds the workbook it merges into, the one whose status changes when
       // Parts.xls moves.
-      var wbSourcePart = wbPart.Targets.First();
+      var wbTarget = wbPart.Targets.First();
 
-      var filename = Path.GetFileName(wbSourcePart.WorkbookPath);
+      var filename = Path.GetFileName(wbTarget.WorkbookPath);
       Assert.AreEqual(WorkbookStatus.Updated,
-                      mainWindow.GetWorkbookStatus(wbSourcePart),
+                      mainWindow.GetWorkbookStatus(wbTarget),
                       "{0} should be up to date",
                       filename);
 
       // Make that workbook a top-level workbook, which will make it out of date.
       mainWindow.MoveWorkbook(wbPart, null);
       Assert.AreEqual(WorkbookStatus.Outdated,
-                      mainWindow.GetWorkbookStatus(wbSourcePart),
+                      mainWindow.GetWorkbookStatus(wbTarget),
                       "{0} should be out of date",
                       filename);
 
-      // Merge and see that the source workbook updates again.
+      // Merge and see that the target workbook updates again.
       mainWindow.Merge();
       mainWindow.WaitForTasks();
       Assert.AreEqual(WorkbookStatus.Updated,
-                      mainWindow.GetWorkbookStatus(wbSourcePart),
+                      mainWindow.GetWorkbookStatus(wbTarget),
                       "{0} should be up to date after merge",
                       filename);
     }

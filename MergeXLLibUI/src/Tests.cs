@@ -50,7 +50,7 @@ namespace MergeXLLib.UI
       // Each run starts with a fresh log file instead of appending to the last one.
       target.DeleteOldFileOnStartup = true;
 
-      config.AddTarget("console", target);
+      config.AddTarget("file", target);
       // Trace and above from every logger, so the tests' Trace calls reach the file.
       config.LoggingRules.Add(new LoggingRule("*", LogLevel.Trace, target));
       LogManager.Configuration = config;

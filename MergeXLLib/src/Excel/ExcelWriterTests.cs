@@ -36,9 +36,8 @@ namespace MergeXLLib.Excel
 				string.Format("Washington Group.{0}", Application.AppExtension)));
 			// Earlier consolidated output is removed so the comparison cannot pass on files left
 			// by a previous run.
-			foreach (var v in loadApp.Workbooks)
+			foreach (var wb in loadApp.Workbooks)
 			{
-				WorkbookVertex wb = v as WorkbookVertex;
 				if (wb.IsConsolidated)
 				{
 					string path = Environment.ExpandEnvironmentVariables(
@@ -54,27 +53,25 @@ namespace MergeXLLib.Excel
 			SpreadsheetMerger.MergeAndWrite(loadApp, writer, null);
 			// Check consolidated sheets
 			var blueprints = loadApp.Blueprints.ToDictionary(b => b.Name, b => b);
-			foreach (var v in loadApp.Workbooks)
+			foreach (var wb in loadApp.Workbooks)
 			{
-				WorkbookVertex wb = v as WorkbookVertex;
 				if (!wb.IsConsolidated) { continue; }
 				string outputPath = Environment.ExpandEnvironmentVariables(
 					wb.WorkbookPath);
-				// expectedBook is the file just written. actualBook is the reference copy with the
+				// actualBook is the file just written. expectedBook is the reference copy with the
 				// same file name under ApplicationTests.AppTestPath.
-				var expectedBook = Factory.GetWorkbook(outputPath);
-				var actualBook = Factory.GetWorkbook(Path.Combine(ApplicationTests.AppTestPath,
+				var actualBook = Factory.GetWorkbook(outputPath);
+				var expectedBook = Factory.GetWorkbook(Path.Combine(ApplicationTests.AppTestPath,
 					Path.GetFileName(outputPath)));
 				// Each written sheet must have a vertex, a sheet of the same name in the reference
 				// book, and a known blueprint.
-				foreach (var actualSheetAsEnbl in expectedBook.Worksheets)
+				foreach (IWorksheet actualSheet in actualBook.Worksheets)
 				{
-					var actualSheet = actualSheetAsEnbl as IWorksheet;
 					var sv = wb.SpreadsheetVertices
 						.Where(vertex => vertex.SpreadsheetName == actualSheet.Name)
 						.FirstOrDefault();
 					Assert.IsNotNull(sv, "No vertex for sheet {0}", actualSheet.Name);
-					var expectedSheet = actualBook.Worksheets[actualSheet.Name] as IWorksheet;
+					var expectedSheet = expectedBook.Worksheets[actualSheet.Name];
 					Assert.IsNotNull(expectedSheet, "Worksheet does not exist");
 					Assert.IsTrue(blueprints.ContainsKey(sv.BlueprintName),
 						"Blueprint missing");

@@ -12,10 +12,10 @@ namespace MergeXLLib.Excel
 		[Test]
 		public void SimpleMacro()
 		{
-			TempFileCollection actualTempFiles = new TempFileCollection();
-			TempFileCollection expectedTempFiles = new TempFileCollection();
-			string actualPath = actualTempFiles.AddExtension("xls");
-			string expectedPath = expectedTempFiles.AddExtension("xls");
+			TempFileCollection inputTempFiles = new TempFileCollection();
+			TempFileCollection outputTempFiles = new TempFileCollection();
+			string inputPath = inputTempFiles.AddExtension("xls");
+			string outputPath = outputTempFiles.AddExtension("xls");
 			IWorkbook book = Factory.GetWorkbook();
 			string[] worksheetNames = { "Sheet1", "Sheet2" };
 			Random r = new Random();
@@ -38,7 +38,7 @@ namespace MergeXLLib.Excel
 			}
 			// Saved as .xls to match the extension, so the macro runs on the same random values
 			// that stay in memory in book.
-			book.SaveAs(actualPath, FileFormat.Excel8);
+			book.SaveAs(inputPath, FileFormat.Excel8);
 			string macroName = string.Format("{0}MaintenanceMacro", Application.AppName);
 			// With size 25 this is zero-based row 12. The macro inserts at Excel row 13, which is
 			// that same row because A1-style rows count from 1.
@@ -51,21 +51,21 @@ namespace MergeXLLib.Excel
 			}
 			codeBuilder.Append("End Sub");
 			string code = codeBuilder.ToString();
-			Maintenance.RunMacro(Tests.ExcelApp, macroName, code, actualPath, "Sheet1", expectedPath);
-			IWorkbook actualBook = Factory.GetWorkbook(expectedPath);
+			Maintenance.RunMacro(Tests.ExcelApp, macroName, code, inputPath, "Sheet1", outputPath);
+			IWorkbook resultBook = Factory.GetWorkbook(outputPath);
 			foreach (var ws in worksheetNames)
 			{
 				// Original values come from the in-memory book. The macro's result is read back
-				// from expectedPath.
-				var actualSheet = book.Worksheets[ws];
-				var expectedSheet = actualBook.Worksheets[ws];
-				Assert.IsNotNull(expectedSheet, "Sheet missing: {0}", ws);
+				// from outputPath.
+				var originalSheet = book.Worksheets[ws];
+				var resultSheet = resultBook.Worksheets[ws];
+				Assert.IsNotNull(resultSheet, "Sheet missing: {0}", ws);
 				for (int row = 0; row < insertRowStart; ++row)
 				{
 					for (int col = 0; col < size; ++col)
 					{
-						Assert.AreEqual(actualSheet.Cells[row, col].Value,
-							expectedSheet.Cells[row, col].Value,
+						Assert.AreEqual(originalSheet.Cells[row, col].Value,
+							resultSheet.Cells[row, col].Value,
 							"Value mismatch at {0}", Cell.ToExcelName(col, row));
 					}
 				}
@@ -75,14 +75,14 @@ namespace MergeXLLib.Excel
 				{
 					for (int col = 0; col < size; ++col)
 					{
-						Assert.AreEqual(actualSheet.Cells[row - 1, col].Value,
-							expectedSheet.Cells[row, col].Value,
+						Assert.AreEqual(originalSheet.Cells[row - 1, col].Value,
+							resultSheet.Cells[row, col].Value,
 							"Value mismatch at {0}", Cell.ToExcelName(col, row));
 					}
 				}
 			}
-			actualTempFiles.Delete();
-			expectedTempFiles.Delete();
+			inputTempFiles.Delete();
+			outputTempFiles.Delete();
 		}
 	}
 }

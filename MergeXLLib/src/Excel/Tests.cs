@@ -26,7 +26,7 @@ namespace MergeXLLib.Excel
 			fileTarget.FileName = Path.Combine(TestRoot, "log/test.log");
 			fileTarget.Layout = new SimpleLayout("[${level}] ${message}");
 			fileTarget.DeleteOldFileOnStartup = true;
-			config.AddTarget("console", fileTarget);
+			config.AddTarget("file", fileTarget);
 			config.LoggingRules.Add(new LoggingRule("*", LogLevel.Trace, fileTarget));
 			LogManager.Configuration = config;
 			LogManager.EnableLogging();
