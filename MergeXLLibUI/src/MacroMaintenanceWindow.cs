@@ -35,7 +35,7 @@ namespace MergeXLLib.UI {
 
         private CancellationTokenSource macroTokenSource = null;
         private CancellationToken macroToken = CancellationToken.None;
-        private TempFileCollection tempFile = null;
+        private TempFileCollection tempFiles = null;
         private string macroWorkbookPath = null;
         private string startSheet = null;
 
@@ -51,9 +51,9 @@ namespace MergeXLLib.UI {
                 return;
             }
             var workbook = ExcelApp.Workbooks.Open(Cube.App.TemplateWorkbookPath.ToCanonicalPath());
-            tempFile = new TempFileCollection();
+            tempFiles = new TempFileCollection();
             // The .xlsm extension matches the macro-enabled format used for the save.
-            macroWorkbookPath = tempFile.AddExtension("xlsm");
+            macroWorkbookPath = tempFiles.AddExtension("xlsm");
             workbook.SaveAs(macroWorkbookPath, Excel.XlFileFormat.xlOpenXMLWorkbookMacroEnabled);
             // Closed here, so the copy opened for editing below is not locked.
             workbook.Close(false);
@@ -99,9 +99,9 @@ namespace MergeXLLib.UI {
 
                 // The temporary macro workbook is deleted once the run ends, whether it succeeded,
                 // failed or was cancelled, so the next run needs the template edited again.
-                if (tempFile != null) {
-                    tempFile.Delete();
-                    tempFile = null;
+                if (tempFiles != null) {
+                    tempFiles.Delete();
+                    tempFiles = null;
                 }
                 macroWorkbookPath = null;
                 startSheet = null;

@@ -315,7 +315,7 @@ namespace MergeXL.Controls
 		/// </summary>
 		private IDictionary<int, string> GetColumnsWithText(IRange range, int row)
 		{
-			// Use the trueUsedRal, so only take data, not system columns
+			// Use the TrueUsedRange, so only take data, not system columns
 			Dictionary<int, string> columns = new Dictionary<int, string>();
 			// This scans the given row across the used range's width; the selection only supplies
 			// the worksheet. Keys are column indices and values are the trimmed text; empty and
@@ -338,7 +338,7 @@ namespace MergeXL.Controls
 		/// </summary>
 		private IDictionary<int, string> GetRowsWithText(IRange range, int column)
 		{
-			// Use the trueUsedRal, so only take data, not system rows
+			// Use the TrueUsedRange, so only take data, not system rows
 			Dictionary<int, string> rows = new Dictionary<int, string>();
 			// This scans the given column down the used range's height, keyed by row index, and
 			// skips blank cells.

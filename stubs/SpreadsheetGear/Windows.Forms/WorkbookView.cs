@@ -197,7 +197,7 @@ namespace SpreadsheetGear.Windows.Forms
                         var rect = new Rectangle(HW + j * CW, HH + i * RH, CW, RH);
                         IRange cell = sheet.Cells[r, c];
                         int ci = cell.Interior.ColorIndex;
-                        if (cell.Interior.Pattern == Pattern.Solid && ci >= 1 && ci <= 56)
+                        if (cell.Interior.Pattern == Pattern.Solid && ci >= 1 && ci <= Palette.Length)
                             using (var b = new SolidBrush(Color.FromArgb(Palette[ci - 1] >> 16, Palette[ci - 1] >> 8 & 255, Palette[ci - 1] & 255)))
                                 g.FillRectangle(b, rect);
                         if ((wholeColumns || r >= r1 && r <= r2) && (wholeRows || c >= c1 && c <= c2))
